@@ -1,0 +1,39 @@
+/*
+ * Configures the Google provider for the high tier: it tags the provider as AdNetwork.HighGoogle
+ * and points the base's settings lookup at the HIGHGAD banner and interstitial keys.
+ */
+using UnityEngine;
+
+namespace OBTAVEL.ADS
+{
+    public class HighGoogleAdsProvider : GoogleAdsProvider
+    {
+        private const string banner_param = "HIGHGAD_BANNER_ID";
+        private const string interstitial_param = "HIGHGAD_INTERSTITIAL_ID";
+
+        /// <summary>
+        /// Returned as is by GetNecessaryParams.
+        /// </summary>
+        private string[] necessary_params = new string[] { banner_param, interstitial_param };
+
+        private AdNetwork net = AdNetwork.HighGoogle;
+
+        public override AdNetwork GetNetworkType() { return net; }
+
+
+        protected override string GetBannerParam()
+        {
+            return banner_param;
+        }
+
+        protected override string GetInterstitialParam()
+        {
+            return interstitial_param;
+        }
+
+        public override string[] GetNecessaryParams()
+        {
+            return necessary_params;
+        }
+    }
+}
