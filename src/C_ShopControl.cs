@@ -66,7 +66,7 @@ public class C_ShopControl : MonoBehaviour
     public void RewardedComplete()
     {
         // Spawns the creature chosen in ShowRewardedAdAmob at the position given by f_SetPosBear.
-        C_InitGame.Instance.f_InitNewBear(rewarded_indexBear, C_InitGame.Instance.f_SetPosBear());
+        C_InitGame.Instance.f_InitNewBear(rewarded_indexBear, C_InitGame.Instance.f_SetPosBear(), null, false);
     }
 
     public void ShowRewardedAdAmob(int ind)

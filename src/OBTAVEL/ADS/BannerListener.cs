@@ -1,8 +1,5 @@
 using UnityEngine;
-using SimpleJSON;
 using OBTAVEL;
-using OBTAVEL.Analytics;
-using ManagerGoogleTypes;
 
 namespace OBTAVEL.ADS
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Languages;
+using static Languages;
 using OBTAVEL.IAP;
 
 namespace OBTAVEL.Localization

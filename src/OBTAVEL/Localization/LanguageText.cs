@@ -6,7 +6,7 @@ namespace OBTAVEL.Localization
 {
     using UnityEngine;
     using UnityEngine.UI;
-    using Languages;
+    using static Languages;
 
     /// <summary>
     /// For text localization. (Exclusively for text!)

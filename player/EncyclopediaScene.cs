@@ -1,0 +1,7 @@
+namespace Player
+{
+    public static class EncyclopediaScene
+    {
+        public static void Build() { }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Player
+{
+    public static class GameOneScene
+    {
+        public static void Build() { }
+    }
+}

@@ -1,0 +1,219 @@
+// Stand-in for UnityEngine (the Unity engine): renderers, colliders, Animator, ParticleSystem, audio, Camera and assets.
+using System;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine.Audio;
+
+namespace UnityEngine
+{
+    public class Texture : Object { public int width, height; }
+    public class Texture2D : Texture { public Texture2D(int width, int height) { this.width = width; this.height = height; } }
+
+    public class Sprite : Object
+    {
+        public Texture2D texture;
+        public Rect rect;
+        public Vector2 pivot;
+        public float pixelsPerUnit = 100;
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100) =>
+            new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
+    }
+
+    public class TextAsset : Object
+    {
+        readonly string m_Text;
+        public TextAsset() : this("") { }
+        public TextAsset(string text) { m_Text = text; }
+        public string text => m_Text;
+        public byte[] bytes => Encoding.UTF8.GetBytes(m_Text);
+        public override string ToString() => m_Text;
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public int sortingOrder;
+        public string sortingLayerName = "Default";
+        public bool isVisible => enabled && gameObject.activeInHierarchy;
+    }
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+        public bool flipX, flipY;
+    }
+    public class MeshRenderer : Renderer { }
+
+    [RequireComponent(typeof(MeshRenderer))]
+    public class TextMesh : Component
+    {
+        public string text = "";
+        public Color color = Color.white;
+        public int fontSize;
+        public float characterSize = 1;
+        public TextAnchor anchor;
+    }
+
+    // The engine hits colliders under the pointer for OnMouse* (Engine.Frame).
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+    }
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+    }
+    public class Collider2D : Behaviour
+    {
+        public Vector2 offset;
+        public bool isTrigger;
+    }
+    public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; }
+
+    public struct Ray
+    {
+        public Vector3 origin, direction;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+    }
+    public struct RaycastHit
+    {
+        public Collider collider { get; internal set; }
+        public Vector3 point { get; internal set; }
+        public Transform transform => collider?.transform;
+    }
+    // Rays go along z from the camera: the nearest enabled BoxCollider whose rect holds the ray's x, y.
+    public static class Physics
+    {
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity);
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            var c = Engine.Hit(ray.origin, false) as Collider;
+            hitInfo = new RaycastHit { collider = c, point = c ? new Vector3(ray.origin.x, ray.origin.y, c.transform.position.z) : Vector3.zero };
+            return c != null;
+        }
+    }
+
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    [RequireComponent(typeof(RectTransform))]
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode;
+        public int sortingOrder;
+        public bool overrideSorting;
+        public Camera worldCamera;
+    }
+
+    // Parameters are kept as values; there are no animation clips.
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        public float speed = 1;
+        public string state { get; private set; } = "";
+        public void SetTrigger(string name) => values[name] = true;
+        public void ResetTrigger(string name) => values[name] = false;
+        public void SetBool(string name, bool value) => values[name] = value;
+        public bool GetBool(string name) => values.TryGetValue(name, out var v) && v is bool b && b;
+        public void SetInteger(string name, int value) => values[name] = value;
+        public int GetInteger(string name) => values.TryGetValue(name, out var v) && v is int i ? i : 0;
+        public void SetFloat(string name, float value) => values[name] = value;
+        public float GetFloat(string name) => values.TryGetValue(name, out var v) && v is float f ? f : 0;
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0) => state = stateName;
+    }
+
+    public class ParticleSystem : Component
+    {
+        bool playing;
+        public bool isPlaying => playing;
+        public bool isStopped => !playing;
+        public void Play(bool withChildren = true) => playing = true;
+        public void Stop(bool withChildren = true) => playing = false;
+        public void Clear(bool withChildren = true) { }
+    }
+
+    public class AudioClip : Object
+    {
+        public float length = 1f;
+        public int frequency = 44100, channels = 1;
+        public int samples => (int)(length * frequency);
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
+            new AudioClip { name = name, channels = channels, frequency = frequency, length = (float)lengthSamples / frequency };
+    }
+
+    public class AudioListener : Behaviour
+    {
+        public static float volume = 1;
+        public static bool pause;
+    }
+
+    // Playing prints "[sound] <clip>" when it would be heard; it plays for the clip's length (unscaled time).
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1, pitch = 1;
+        public bool loop, mute, playOnAwake = true;
+        public AudioMixerGroup outputAudioMixerGroup;
+        bool playing, paused;
+        double endAt;
+        public bool isPlaying => playing && !paused && (loop || Time.unscaledTime < endAt);
+        public float time;
+        public bool ignoreListenerPause;
+
+        static void Sound(AudioClip c, float v, bool mute)
+        {
+            if (!mute && v > 0 && AudioListener.volume > 0) Console.WriteLine("[sound] " + c.name);
+        }
+        public void Play()
+        {
+            if (clip == null) return;
+            playing = true; paused = false;
+            endAt = Time.unscaledTime + clip.length / Math.Max(Math.Abs(pitch), 0.01f);
+            Sound(clip, volume, mute);
+        }
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1) { if (clip != null) Sound(clip, volume * volumeScale, mute); }
+        public void Stop() => playing = false;
+        public void Pause() => paused = true;
+        public void UnPause() => paused = false;
+        internal override void OnLive() { if (playOnAwake && !playing) Play(); }
+    }
+
+    // Orthographic, 100 px per unit on an 800 x 1280 screen; Engine uses Camera.main for pointer hits.
+    public class Camera : Behaviour
+    {
+        public bool orthographic = true;
+        public float orthographicSize = 6.4f;
+        public Color backgroundColor = Color.black;
+        public float aspect => (float)Screen.width / Screen.height;
+        public int pixelWidth => Screen.width;
+        public int pixelHeight => Screen.height;
+
+        public static Camera main
+        {
+            get
+            {
+                foreach (var b in Engine.behaviours) if (b is Camera c && !c.m_Destroyed && c.isActiveAndEnabled) return c;
+                return Engine.DefaultCamera();
+            }
+        }
+        float Upp => 2 * orthographicSize / Screen.height;
+        public Vector3 ScreenToWorldPoint(Vector3 p)
+        {
+            var c = transform.position;
+            return new Vector3(c.x + (p.x - Screen.width / 2f) * Upp, c.y + (p.y - Screen.height / 2f) * Upp, p.z);
+        }
+        public Vector3 WorldToScreenPoint(Vector3 w)
+        {
+            var c = transform.position;
+            return new Vector3((w.x - c.x) / Upp + Screen.width / 2f, (w.y - c.y) / Upp + Screen.height / 2f, w.z);
+        }
+        public Vector3 ViewportToWorldPoint(Vector3 v) => ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z));
+        public Ray ScreenPointToRay(Vector3 p) { var w = ScreenToWorldPoint(p); return new Ray(new Vector3(w.x, w.y, transform.position.z), Vector3.forward); }
+        public Vector3 WorldToViewportPoint(Vector3 w) { var s = WorldToScreenPoint(w); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
+    }
+}
+
+namespace UnityEngine.Audio
+{
+    public class AudioMixerGroup : Object { }
+}
