@@ -46,9 +46,9 @@ namespace Player
             foreach (var go in all)
             {
                 var text = go.GetComponent<Text>();
-                if (text != null && text.enabled) lines.Add(go.name + ": " + text.text);
+                if (text != null && text.enabled && text.text != "") lines.Add(go.name + ": " + text.text);
                 var mesh = go.GetComponent<TextMesh>();
-                if (mesh != null) lines.Add(go.name + ": " + mesh.text);
+                if (mesh != null && mesh.text != "") lines.Add(go.name + ": " + mesh.text);
             }
             foreach (var go in all)
             {
