@@ -60,7 +60,7 @@ namespace Player
             var canvas = Ui("Canvas");
             BuildHud(canvas.transform, controller, locale, data, save, windows);
             BuildShop(canvas.transform, shop, data, init, tutorial);
-            BuildSkills(canvas.transform, shop, skills, controller, locale);
+            BuildSkills(canvas.transform, shop, skills, controller, locale, tutorial);
             BuildWindows(canvas.transform, windows, tractor, wow);
             BuildEras(canvas.transform, epoha);
             BuildTutorial(canvas.transform, tutorial);
@@ -262,7 +262,7 @@ namespace Player
             });
         }
 
-        static void BuildSkills(Transform canvas, C_ShopControl shop, C_SkillsPanelControl skills, C_GameController controller, C_Locale locale)
+        static void BuildSkills(Transform canvas, C_ShopControl shop, C_SkillsPanelControl skills, C_GameController controller, C_Locale locale, C_TutorialController tutorial)
         {
             // The skills shop lists its items in the order C_SkillsPanelControl.f_Start registers them;
             // k is the item's number for C_ShopControl.f_BuyItem and f_BuyItemIdea.
@@ -316,7 +316,7 @@ namespace Player
             var slide = Ui("SkillsPanel", canvas, 0, -4.5f);
             skills.m_SkillsPanel = (RectTransform)slide.transform;
             Label("SkillsTitle", slide.transform);
-            Button("SkillsToggle", slide.transform, skills.Move);
+            Button("SkillsToggle", slide.transform, skills.Move).onClick.AddListener(tutorial.f_NextStep);
             skills.m_CreateNewBear = SkillButton("CreateNewBear", slide.transform, skills.ButtonCreate);
             skills.m_BearIdeaFast = SkillButton("IdeaFastButton", slide.transform, skills.ButtomIdeaFast);
             skills.m_AllBearCollide = SkillButton("AutoMergeButton", slide.transform, skills.ButtonCollide);
@@ -384,9 +384,10 @@ namespace Player
         {
             var shopButton = C_GameController.Search(canvas, "ShopButton").gameObject;
             var shopClose = C_GameController.Search(canvas, "ShopClose").gameObject;
+            var skillsToggle = C_GameController.Search(canvas, "SkillsToggle").gameObject;
             var buyFirst = C_GameController.Search(canvas, "ShopEntry1").Find("BuyCoin").gameObject;
-            // Open the shop, buy, close it, open it again, buy the second twin, then merge the two.
-            var stepItems = new[] { new[] { shopButton }, new[] { buyFirst }, new[] { shopClose }, new[] { shopButton }, new[] { buyFirst }, new GameObject[0] };
+            // Open the shop, close it, slide the skills panel, open the shop, buy the twin, merge the two.
+            var stepItems = new[] { new[] { shopButton }, new[] { shopClose }, new[] { skillsToggle }, new[] { shopButton }, new[] { buyFirst }, new GameObject[0] };
             var steps = new List<C_TutorialStep>();
             for (int i = 0; i < stepItems.Length; i++)
             {

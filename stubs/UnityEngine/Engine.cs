@@ -133,6 +133,7 @@ namespace UnityEngine
             time = utime = levelLoadTime = 0; frameCount = 0; Time.timeScale = 1;
             pointer = Vector3.zero; held = downEdge = upEdge = false; keysDown.Clear(); keysUp.Clear();
             QuitRequested = false;
+            DG.Tweening.DOTween.KillAll();
             Application.internetReachability = NetworkReachability.NotReachable;
             AudioListener.volume = 1;
         }
