@@ -29,7 +29,11 @@ namespace Tests
             }
             Engine.Reset();
             PlayerPrefs.DeleteAll();
+            // The game's static run state, as a new process has it.
+            C_GameData.m_BearIdea = C_GameData.m_BearIdeaPerSecond = 0;
+            C_GameData.m_BearCry = C_GameData.TrueEpocheBearCount = 0;
             UnityEngine.Purchasing.StandardPurchasingModule.TestPaid = false;
+            Languages.SetLanguage(Languages.Language.RU);
             Console.SetOut(Output);
         }
 
