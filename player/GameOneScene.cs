@@ -23,9 +23,11 @@ namespace Player
 
         public static void Build()
         {
-            // Component order is Awake and Start order: the starter first (it prices the shop before the
-            // shop reverses its button list), the tutorial before any price button reads it.
+            // Component order is Awake and Start order: the era switcher first (a loaded run may switch eras),
+            // then the starter (it prices the shop before the shop reverses its button list), the tutorial
+            // before any price button reads it.
             var game = Go("Game");
+            var epoha = game.Add<C_EpohaCwitch>();
             game.Add<C_Start>();
             var data = game.Add<C_GameData>();
             var init = game.Add<C_InitGame>();
@@ -33,7 +35,6 @@ namespace Player
             var tutorial = game.Add<C_TutorialController>();
             var controller = game.Add<C_GameController>();
             var distance = game.Add<C_Distance>();
-            var epoha = game.Add<C_EpohaCwitch>();
             var powerUps = game.Add<C_PowerUpManager>();
             var tractor = game.Add<C_TractorCollect>();
             game.Add<C_Achievment>();
@@ -87,7 +88,11 @@ namespace Player
             Set(epoha, "_hand", hand);
             var hints = Go("HintArrows", world.transform);
             Set(epoha, "_hint_arrows", Enumerable.Range(1, 6).Select(i => Go("HintArrow", hints.transform).Add<SpriteRenderer>().gameObject.Add<HintArrow>()).ToList());
-            epoha.m_RateMe = Go("RateMe");
+            // The rate-me dialog on the scene: its text and a close button (RateMeModule.OnCloseDialogue hides it).
+            epoha.m_RateMe = Ui("RateMe");
+            epoha.m_RateMe.Add<RateMePlugin.PanelScript>();
+            Label("RateMeText", epoha.m_RateMe.transform).gameObject.Add<RateMePlugin.TextScript>();
+            Ui("RateMeClose", epoha.m_RateMe.transform).Add<RateMePlugin.CloseButton>();
             epoha.m_RateMe.SetActive(false);
 
             init.m_Hren = Go("NewSign");
@@ -152,8 +157,8 @@ namespace Player
             powerUps._soundsInfo = Enumerable.Range(1, 4).Select(i => new PowerUpSoundsInfo { _descr = { "bonus" + i }, _applic = { "bonus" + i } }).ToList();
             Set(powerUps, "_particles", Enumerable.Range(1, 4).Select(i => Go("PowerUpEffect" + i, world.transform).Add<ParticleSystem>()).ToList());
             Set(powerUps, "_crystalPref", crystal);
-            Set(powerUps, "_containerForPowerUp", Go("PowerUps", world.transform).transform);
-            Set(powerUps, "_containerForCrystals", Go("Crystals", world.transform).transform);
+            Set(powerUps, "_containerForPowerUp", Go("PowerUpContainer", world.transform).transform);
+            Set(powerUps, "_containerForCrystals", Go("CrystalContainer", world.transform).transform);
         }
 
         static GameObject BearPrefab(int type)
@@ -161,7 +166,7 @@ namespace Player
             var go = Prefab("bear" + (type + 1));
             go.Add<MeshRenderer>();
             go.Add<Animator>();
-            Collider(go, 1.2f, 1.6f);
+            Collider(go, 1, 1.6f);
             go.Add<ZombieAnimationController>();
             var shadow = Go("Shadow", go.transform, 0, -0.8f).Add<SpriteRenderer>();
             var particle = Go("Particle", go.transform, 0, 0.6f);
@@ -354,7 +359,8 @@ namespace Player
             wow.m_Name = Label("WowName", wow.m_Panel.transform);
             wow.m_Image = Ui("WowImage", wow.m_Panel.transform).Add<Image>();
             wow.m_TrueBearSprite = Sprite("bear30");
-            Button("WowClose", wow.m_Panel.transform, wow.f_Close);
+            var wowClose = Button("WowClose", wow.m_Panel.transform, wow.f_Close);
+            Label("WowCloseLabel", wowClose.transform).gameObject.Add<OBTAVEL.Localization.LanguageText>(t => t.alias = OBTAVEL.Localization.LanguageText.AliasNames.play_btn);
             wow.m_Panel.SetActive(false);
         }
 

@@ -32,9 +32,12 @@ namespace OBTAVEL.IAP
         public static event Action<ProductProperties> OnPurchaseSucceded;
         public static event Action<ProductProperties> OnPurchaseCanceled;
 
-        public static ProductProperties GetPropertyByName(string product) { return Array.Find(Products_SKU, p => p.product == product); }
+        /// <summary> An unknown name or sku gets the Empty product, which no store sells. </summary>
+        private static readonly ProductProperties empty = new ProductProperties(Products.Empty, ProductType.Consumable);
 
-        public static ProductProperties GetPropertyBySku(string sku) { return Array.Find(Products_SKU, p => p.sku == sku); }
+        public static ProductProperties GetPropertyByName(string product) { return Array.Find(Products_SKU, p => p.product == product) ?? empty; }
+
+        public static ProductProperties GetPropertyBySku(string sku) { return Array.Find(Products_SKU, p => p.sku == sku) ?? empty; }
 
         public static bool IsProductPurchased(string product) { return PlayerPrefs.GetInt(purchased_key + product, 0) == 1; }
 

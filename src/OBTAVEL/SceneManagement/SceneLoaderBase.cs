@@ -58,12 +58,13 @@ namespace OBTAVEL.SceneManagement
 			return Run(Load(scene, scene_load_mode), null, transition_type, fade_duration);
 		}
 
-		/// <summary> A transition without a scene switch: on_obscured runs while the screen is covered, after at its end. </summary>
+		/// <summary> A transition without a scene switch: nothing loads behind it, so on_obscured runs at once; after at its end. </summary>
 		public static TransitionHandler SimulateTransition(Action on_obscured, Action after, float override_duration)
 		{
 			if (transition != null)
 				return transition;
-			return Run(Call(on_obscured), after, TransitionMethod.Fade, override_duration);
+			on_obscured();
+			return Run(Call(null), after, TransitionMethod.Fade, override_duration);
 		}
 
 		static TransitionHandler Run(IEnumerator on_obscured, Action after, TransitionMethod method, float duration)
