@@ -106,7 +106,7 @@ namespace Player
             switch (words[0])
             {
                 case "show": Console.WriteLine(Show()); break;
-                case "click": Click(words[1]); break;
+                case "click": Click(string.Join(" ", words.Skip(1))); break;
                 case "tap": Tap(words[1]); break;
                 case "drag": Drag(words[1], float.Parse(words[2], Inv), float.Parse(words[3], Inv)); break;
                 case "wait": Engine.Run(float.Parse(words[1], Inv)); break;

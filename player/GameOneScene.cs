@@ -31,7 +31,7 @@ namespace Player
             game.Add<C_Start>();
             var data = game.Add<C_GameData>();
             var init = game.Add<C_InitGame>();
-            var save = game.Add<C_SaveData>();
+            game.Add<C_SaveData>();
             var tutorial = game.Add<C_TutorialController>();
             var controller = game.Add<C_GameController>();
             var distance = game.Add<C_Distance>();
@@ -59,7 +59,7 @@ namespace Player
 
             BuildWorld(data, init, distance, epoha, powerUps, pool);
             var canvas = Ui("Canvas");
-            BuildHud(canvas.transform, controller, locale, data, save, windows);
+            BuildHud(canvas.transform, controller, locale, data, windows);
             BuildShop(canvas.transform, shop, data, init, tutorial);
             BuildSkills(canvas.transform, shop, skills, controller, locale, tutorial);
             BuildWindows(canvas.transform, windows, tractor, wow);
@@ -70,6 +70,7 @@ namespace Player
             fade.Add<OBTAVEL.Linker.ServiceFade>();
             fade.Add<SmallBannerLifecycle>(b => b.visible = true);
             Go("BannerPanel", null, 0, -6).Add<BannerPannelCollider>();
+            Extras.AddToGameOne(game, canvas.transform);
         }
 
         static void BuildWorld(C_GameData data, C_InitGame init, C_Distance distance, C_EpohaCwitch epoha, C_PowerUpManager powerUps, PoolController pool)
@@ -192,7 +193,7 @@ namespace Player
             return go;
         }
 
-        static void BuildHud(Transform canvas, C_GameController controller, C_Locale locale, C_GameData data, C_SaveData save, C_WindowController windows)
+        static void BuildHud(Transform canvas, C_GameController controller, C_Locale locale, C_GameData data, C_WindowController windows)
         {
             var hud = Ui("Hud", canvas, 0, 6);
             controller.m_IdeaCountText = Label("Points", hud.transform);
@@ -205,8 +206,7 @@ namespace Player
             locale.m_Reset = Label("ResetLabel", reset.transform);
             locale.ml_BearLocalizationKeys = Enumerable.Range(0, Types + 1).Select(i => "bear_" + i).ToList();
             Button("CrystalShopButton", hud.transform, () => windows.f_OpenWindow(WindowType.CrystallShopWindow));
-            // The run is kept before the encyclopedia replaces the scene.
-            Button("EncyclopediaButton", hud.transform, save.SaveProperties).gameObject.Add<GoToSceneButton>(b => b.target = Scenes.Encyclopedia);
+            Button("EncyclopediaButton", hud.transform).gameObject.Add<GoToSceneButton>(b => b.target = Scenes.Encyclopedia);
         }
 
         /// <summary>A price button: price label (the crystal one named "00"), the shared plus button, the "-price" effect.</summary>

@@ -3,7 +3,8 @@ using System.Globalization;
 using UnityEngine;
 
 /// <summary>
-/// Keeps the run in PlayerPrefs: saved on quit, on pause and on reset, loaded by C_InitGame.
+/// Keeps the run in PlayerPrefs: saved on quit, on pause, on reset and when the scene is left, loaded by
+/// C_InitGame.
 /// </summary>
 public class C_SaveData : MonoBehaviour
 {
@@ -116,6 +117,11 @@ public class C_SaveData : MonoBehaviour
 	}
 
 	void OnApplicationQuit()
+	{
+		SaveProperties();
+	}
+
+	void OnDisable()
 	{
 		SaveProperties();
 	}

@@ -191,25 +191,34 @@ namespace Tests
         }
 
         [Fact]
+        public void LeavingTheSceneAndComingBackKeepsTheRun()
+        {
+            NewGame();
+            Play("click ShopButton", "click BuyCoin", "key Escape", "wait 1", "click PlayButton", "wait 1");
+            Assert.Equal("GameOne", SceneManager.GetActiveScene().name);
+            Assert.Equal(1900m, C_GameData.m_BearIdea);
+            Assert.Equal(2, Data.ml_Bear.Count);
+            Assert.Equal("2.0", Text("IdeasPerSecond"));
+        }
+
+        [Fact]
         public void TimeAwayWithTheTractorPaysEveryCreaturesRate()
         {
             NewGame();
             Spawn(2);
             C_GameData.m_BearCry = 5;
             C_ShopControl.insctance.f_BuyItem(3);
-            Engine.Quit();
-            PlayerPrefs.SetString("TractorLastTime", DateTime.Now.AddMinutes(-60).ToBinary().ToString());
             Engine.Reset();
+            PlayerPrefs.SetString("TractorLastTime", DateTime.Now.AddMinutes(-60).ToBinary().ToString());
             Load("GameOne");
             // 3600 s times the rates 1 and 4, within a second of rounding.
             Assert.InRange(C_GameData.m_BearIdea - 2000, 3600m * 5, 3601m * 5);
             Play("wait 0.5");
             Assert.StartsWith("+ 18", Text("TractorCount"));
 
-            Engine.Quit();
+            Engine.Reset();
             PlayerPrefs.SetString("TractorLastTime", DateTime.Now.AddMinutes(-600).ToBinary().ToString());
             decimal before = C_GameData.m_BearIdea;
-            Engine.Reset();
             Load("GameOne");
             // Past the 120 minute limit: the offline rate (a tenth) for 120 minutes.
             Assert.Equal(120 * 60 * (0.1m + 0.4m), Math.Round(C_GameData.m_BearIdea - before, 2));

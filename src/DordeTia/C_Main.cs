@@ -38,9 +38,7 @@ namespace DordeTia
         {
             print(mc_Pause.m_bool);
             print(mc_Pause.ms_SpriteRendererSound);
-            // The pause data is toggled with f_SoundCheck, so pressing it changes
-            // AudioListener.volume, not Time.timeScale.
-            mc_Pause.m_bool = CK_Main.f_SoundCheck(mc_Pause.m_bool, mc_Pause.ms_On, mc_Pause.ms_Off,
+            mc_Pause.m_bool = CK_Main.f_PauseCheck(mc_Pause.m_bool, mc_Pause.ms_On, mc_Pause.ms_Off,
                 mc_Pause.ms_SpriteRendererSound);
         }
 

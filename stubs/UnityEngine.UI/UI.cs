@@ -65,11 +65,19 @@ namespace UnityEngine.UI
             }
         }
 
+        public ToggleGroup group;
+
+        /// <summary> Flips; a toggle of a group that allows no switch-off only turns on. </summary>
         public void OnPointerClick(PointerEventData eventData)
         {
             if (CanClick())
-                isOn = true;
+                isOn = !isOn || (group != null && !group.allowSwitchOff);
         }
+    }
+
+    public class ToggleGroup : MonoBehaviour
+    {
+        public bool allowSwitchOff;
     }
 
     public class Scrollbar : Selectable
