@@ -9,7 +9,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        private readonly string adUnitId;
+        protected readonly string adUnitId;
         private bool loaded;
 
         public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
@@ -26,10 +26,15 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             loaded = false;
-            Console.WriteLine("[ad] interstitial " + adUnitId + " shown");
+            Console.WriteLine("[ad] " + Shown());
             if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
+            Opened();
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
+
+        protected virtual string Shown() { return "interstitial " + adUnitId + " shown"; }
+
+        protected virtual void Opened() { }
 
         public void Destroy() { loaded = false; }
     }

@@ -7,34 +7,17 @@ namespace GoogleMobileAds.Api
     {
     }
 
-    public class RewardedAd
+    public class RewardedAd : InterstitialAd
     {
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<Reward> OnUserEarnedReward;
-        public event EventHandler<EventArgs> OnAdClosed;
 
-        private readonly string adUnitId;
-        private bool loaded;
+        public RewardedAd(string adUnitId) : base(adUnitId) { }
 
-        public RewardedAd(string adUnitId) { this.adUnitId = adUnitId; }
+        protected override string Shown() { return "rewarded " + adUnitId + " shown, reward paid"; }
 
-        public void LoadAd(AdRequest request)
+        protected override void Opened()
         {
-            loaded = true;
-            if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
-        }
-
-        public bool IsLoaded() { return loaded; }
-
-        public void Show()
-        {
-            if (!loaded) return;
-            loaded = false;
-            Console.WriteLine("[ad] rewarded " + adUnitId + " shown, reward paid");
-            if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
             if (OnUserEarnedReward != null) OnUserEarnedReward(this, new Reward());
-            if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
     }
 }
