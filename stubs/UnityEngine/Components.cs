@@ -112,11 +112,8 @@ namespace UnityEngine
         public float speed = 1;
         public string state { get; private set; } = "";
         public void SetTrigger(string name) => values[name] = true;
-        public void ResetTrigger(string name) => values[name] = false;
         public void SetBool(string name, bool value) => values[name] = value;
         public bool GetBool(string name) => values.TryGetValue(name, out var v) && v is bool b && b;
-        public void SetInteger(string name, int value) => values[name] = value;
-        public int GetInteger(string name) => values.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void SetFloat(string name, float value) => values[name] = value;
         public float GetFloat(string name) => values.TryGetValue(name, out var v) && v is float f ? f : 0;
         public void Play(string stateName, int layer = -1, float normalizedTime = 0) => state = stateName;
@@ -171,10 +168,8 @@ namespace UnityEngine
             endAt = Time.unscaledTime + clip.length / Math.Max(Math.Abs(pitch), 0.01f);
             Sound(clip, volume, mute);
         }
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1) { if (clip != null) Sound(clip, volume * volumeScale, mute); }
         public void Stop() => playing = false;
         public void Pause() => paused = true;
-        public void UnPause() => paused = false;
         internal override void OnLive() { if (playOnAwake && !playing) Play(); }
     }
 
@@ -207,9 +202,7 @@ namespace UnityEngine
             var c = transform.position;
             return new Vector3((w.x - c.x) / Upp + Screen.width / 2f, (w.y - c.y) / Upp + Screen.height / 2f, w.z);
         }
-        public Vector3 ViewportToWorldPoint(Vector3 v) => ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z));
         public Ray ScreenPointToRay(Vector3 p) { var w = ScreenToWorldPoint(p); return new Ray(new Vector3(w.x, w.y, transform.position.z), Vector3.forward); }
-        public Vector3 WorldToViewportPoint(Vector3 w) { var s = WorldToScreenPoint(w); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
     }
 }
 

@@ -27,7 +27,7 @@ namespace UnityEngine
         internal static int frameCount;
         internal static Vector3 pointer;
         internal static bool held, downEdge, upEdge;
-        internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         internal static readonly List<(Object obj, double at)> destroyQueue = new List<(Object, double)>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Inv> invokes = new List<Inv>();
@@ -118,7 +118,6 @@ namespace UnityEngine
             utime += 1 / 30.0;
             frameCount++;
             downEdge = upEdge = false;
-            keysUp = keysDown;
             keysDown = new HashSet<KeyCode>();
         }
 
@@ -131,7 +130,7 @@ namespace UnityEngine
             Errors.Clear();
             holder = null; defaultCam = null; mouseTarget = null; pendingScene = null; activeScene = null;
             time = utime = levelLoadTime = 0; frameCount = 0; Time.timeScale = 1;
-            pointer = Vector3.zero; held = downEdge = upEdge = false; keysDown.Clear(); keysUp.Clear();
+            pointer = Vector3.zero; held = downEdge = upEdge = false; keysDown.Clear();
             QuitRequested = false;
             DG.Tweening.DOTween.KillAll();
             Application.internetReachability = NetworkReachability.NotReachable;

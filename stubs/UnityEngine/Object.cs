@@ -18,8 +18,6 @@ namespace UnityEngine
             get => this is Component c ? c.gameObject.m_Name : m_Name;
             set { if (this is Component c) c.gameObject.m_Name = value; else m_Name = value; }
         }
-
-        public int GetInstanceID() => m_Id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
         public override bool Equals(object o) => ReferenceEquals(this, o) || (o == null && m_Destroyed);
         public override int GetHashCode() => m_Id;

@@ -11,8 +11,6 @@ namespace UnityEngine.SceneManagement
         public string name { get; internal set; }
         public int buildIndex => Engine.sceneOrder.IndexOf(name);
         public bool isLoaded => name != null && name == Engine.activeScene;
-        public bool IsValid() => name != null;
-        public GameObject[] GetRootGameObjects() { var n = name; return Engine.Roots.Where(g => g.scn == n).ToArray(); }
         public static bool operator ==(Scene a, Scene b) => a.name == b.name;
         public static bool operator !=(Scene a, Scene b) => a.name != b.name;
         public override bool Equals(object o) => o is Scene s && s.name == name;

@@ -39,8 +39,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => button == 0 && Engine.downEdge;
         public static bool GetMouseButtonUp(int button) => button == 0 && Engine.upEdge;
         public static bool GetKeyDown(KeyCode key) => Engine.keysDown.Contains(key);
-        public static bool GetKey(KeyCode key) => Engine.keysDown.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => Engine.keysUp.Contains(key);
         public static bool anyKeyDown => Engine.keysDown.Count > 0 || Engine.downEdge;
     }
 
@@ -49,13 +47,10 @@ namespace UnityEngine
         public static bool isDebugBuild => false;
         public static void Log(object message) => Console.WriteLine(message);
         public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Console.Error.WriteLine(message);
         public static void LogWarning(object message, Object context) => LogWarning(message);
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => Console.Error.WriteLine(message);
         public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception e) => Console.Error.WriteLine(e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
         public static void LogException(Exception e, Object context) => LogException(e);
     }
@@ -103,7 +98,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Drop(key); D.floats[key] = value; }
         public static void SetString(string key, string value) { Drop(key); D.strings[key] = value; }
         public static bool HasKey(string key) => D.ints.ContainsKey(key) || D.floats.ContainsKey(key) || D.strings.ContainsKey(key);
-        public static void DeleteKey(string key) => Drop(key);
         public static void DeleteAll() { var d = D; d.ints.Clear(); d.floats.Clear(); d.strings.Clear(); }
         public static void Save()
         {
