@@ -34,7 +34,6 @@ namespace UnityEngine
         public bool enabled = true;
         public int sortingOrder;
         public string sortingLayerName = "Default";
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
     }
     public class SpriteRenderer : Renderer
     {
@@ -49,8 +48,6 @@ namespace UnityEngine
     {
         public string text = "";
         public Color color = Color.white;
-        public int fontSize;
-        public float characterSize = 1;
         public TextAnchor anchor;
     }
 
@@ -101,8 +98,6 @@ namespace UnityEngine
     {
         public RenderMode renderMode;
         public int sortingOrder;
-        public bool overrideSorting;
-        public Camera worldCamera;
     }
 
     // Parameters are kept as values; there are no animation clips.
@@ -123,7 +118,6 @@ namespace UnityEngine
     {
         bool playing;
         public bool isPlaying => playing;
-        public bool isStopped => !playing;
         public void Play(bool withChildren = true) => playing = true;
         public void Stop(bool withChildren = true) => playing = false;
         public void Clear(bool withChildren = true) { }
@@ -132,10 +126,6 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length = 1f;
-        public int frequency = 44100, channels = 1;
-        public int samples => (int)(length * frequency);
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, channels = channels, frequency = frequency, length = (float)lengthSamples / frequency };
     }
 
     public class AudioListener : Behaviour
@@ -176,12 +166,7 @@ namespace UnityEngine
     // Orthographic, 100 px per unit on an 800 x 1280 screen; Engine uses Camera.main for pointer hits.
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 6.4f;
-        public Color backgroundColor = Color.black;
-        public float aspect => (float)Screen.width / Screen.height;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
 
         public static Camera main
         {

@@ -23,7 +23,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly List<string> sceneOrder = new List<string>();
         internal static string activeScene;
-        internal static double time, utime, levelLoadTime;
+        internal static double time, utime;
         internal static int frameCount;
         internal static Vector3 pointer;
         internal static bool held, downEdge, upEdge;
@@ -129,7 +129,7 @@ namespace UnityEngine
             Resources.Clear();
             Errors.Clear();
             holder = null; defaultCam = null; mouseTarget = null; pendingScene = null; activeScene = null;
-            time = utime = levelLoadTime = 0; frameCount = 0; Time.timeScale = 1;
+            time = utime = 0; frameCount = 0; Time.timeScale = 1;
             pointer = Vector3.zero; held = downEdge = upEdge = false; keysDown.Clear();
             QuitRequested = false;
             DG.Tweening.DOTween.KillAll();
@@ -487,7 +487,6 @@ namespace UnityEngine
             try
             {
                 foreach (var b in behaviours.ToArray()) RefreshOne(b);
-                levelLoadTime = time;
                 SceneManager.Raise(old, SceneManager.GetActiveScene());
             }
             finally { loading = false; }

@@ -9,8 +9,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex => Engine.sceneOrder.IndexOf(name);
-        public bool isLoaded => name != null && name == Engine.activeScene;
         public static bool operator ==(Scene a, Scene b) => a.name == b.name;
         public static bool operator !=(Scene a, Scene b) => a.name != b.name;
         public override bool Equals(object o) => o is Scene s && s.name == name;
@@ -22,7 +20,6 @@ namespace UnityEngine.SceneManagement
     {
         public static event Action<Scene, Scene> activeSceneChanged;
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static int sceneCount => Engine.activeScene == null ? 0 : 1;
 
         public static Scene GetActiveScene() => new Scene { name = Engine.activeScene };
         public static void LoadScene(string sceneName) => Engine.LoadScene(sceneName);

@@ -17,8 +17,6 @@ namespace UnityEngine
         public static float deltaTime => timeScale / 30f;
         public static float unscaledDeltaTime => 1 / 30f;
         public static float unscaledTime => (float)Engine.utime;
-        public static float realtimeSinceStartup => (float)Engine.utime;
-        public static float timeSinceLevelLoad => (float)(Engine.time - Engine.levelLoadTime);
         public static int frameCount => Engine.frameCount;
     }
 
@@ -34,17 +32,14 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition => Engine.pointer;
-        public static int touchCount => 0;
         public static bool GetMouseButton(int button) => button == 0 && Engine.held;
         public static bool GetMouseButtonDown(int button) => button == 0 && Engine.downEdge;
         public static bool GetMouseButtonUp(int button) => button == 0 && Engine.upEdge;
         public static bool GetKeyDown(KeyCode key) => Engine.keysDown.Contains(key);
-        public static bool anyKeyDown => Engine.keysDown.Count > 0 || Engine.downEdge;
     }
 
     public static class Debug
     {
-        public static bool isDebugBuild => false;
         public static void Log(object message) => Console.WriteLine(message);
         public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Console.Error.WriteLine(message);
@@ -178,7 +173,6 @@ namespace UnityEngine
             Enum.TryParse(Environment.GetEnvironmentVariable("SYSTEM_LANGUAGE"), true, out SystemLanguage l) ? l : SystemLanguage.English;
         public static string version => "1.0";
         public static string unityVersion => "2019.4.40f1";
-        public static string persistentDataPath => Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.FilePath));
         public static void OpenURL(string url) => Console.WriteLine("[url] " + url);
         public static void Quit() { Console.WriteLine("[quit]"); Engine.Quit(); }
     }
