@@ -46,16 +46,18 @@ namespace Player
             var pool = game.Add<PoolController>();
             Go("SwitchBack").Add<SwitchBackToScene>(s => s.target_scene = Scenes.MainMenu);
 
-            // Inspector data: start prices grow 2.5 times a type, rates twice, crystal prices by one.
+            // Inspector data: start prices grow 2.5 times a type, crystal prices by one; idea levels four
+            // times a level, and a type's rate is its idea level's value (three types a level, as
+            // C_Bear.f_SetIdeaLevel maps them, the last level from type 21).
+            for (int level = 0; level < 9; level++) data.ml_ideaLevel.Add((int)Math.Pow(4, level));
             for (int t = 0; t < Types; t++)
             {
                 data.ml_BearPriceStartF.Add((float)(100 * Math.Pow(2.5, t)));
                 data.ml_BearPriceStartCry.Add(t + 1);
-                data.ml_IPSF.Add((float)Math.Pow(2, t));
-                data.ml_BearIPSOFFline.Add((float)Math.Pow(2, t) / 10);
+                data.ml_IPSF.Add(data.ml_ideaLevel[Math.Min(t / 3, 7)]);
+                data.ml_BearIPSOFFline.Add(data.ml_IPSF[t] / 10);
                 data.ml_PercentExtraIdea.Add(0.1f);
             }
-            for (int level = 0; level < 9; level++) data.ml_ideaLevel.Add((int)Math.Pow(4, level));
 
             BuildWorld(data, init, distance, epoha, powerUps, pool);
             var canvas = Ui("Canvas");
@@ -409,7 +411,8 @@ namespace Player
             }
             Set(tutorial, "_steps", steps);
             var all = new[] { "ShopButton", "ShopClose", "CrystalShopButton", "EncyclopediaButton", "LanguageButton", "ResetButton", "SkillsToggle" }
-                .Select(n => C_GameController.Search(canvas, n).gameObject).Concat(C_GameController.Search(canvas, "ShopContent").GetComponentsInChildren<C_Price>(true).Select(p => p.gameObject));
+                .Select(n => C_GameController.Search(canvas, n).gameObject)
+                .Concat(new[] { "ShopContent", "SkillsShop" }.SelectMany(n => C_GameController.Search(canvas, n).GetComponentsInChildren<C_Price>(true)).Select(p => p.gameObject));
             Set(tutorial, "_allInteractibleItems", all.ToList());
         }
     }

@@ -30,7 +30,7 @@ namespace Player
                 {
                     if (!Commands.Run(line)) return 0;
                 }
-                catch (ArgumentException e)
+                catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
                 {
                     Console.WriteLine(e.Message);
                 }

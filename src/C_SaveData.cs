@@ -85,7 +85,8 @@ public class C_SaveData : MonoBehaviour
 		{
 			skills[i].m_data.m_lvlPUp = PlayerPrefs.GetInt("SkillLevel" + i);
 			skills[i].m_data.m_IsBuy = PlayerPrefs.GetInt("SkillBuy" + i) == 1;
-			skills[i].m_data.m_IsActive = PlayerPrefs.GetInt("SkillActive" + i) == 1;
+			// For idea-fast the flag means a boost is running: a run starts with none.
+			skills[i].m_data.m_IsActive = PlayerPrefs.GetInt("SkillActive" + i) == 1 && skills[i] != C_SkillsPanelControl.instance.ButtomIdeaFast;
 			skills[i].m_data.priceIdea = decimal.Parse(PlayerPrefs.GetString("SkillPrice" + i, "0"), CultureInfo.InvariantCulture);
 		}
 		C_SkillsPanelControl panel = C_SkillsPanelControl.instance;

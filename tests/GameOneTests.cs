@@ -25,7 +25,7 @@ namespace Tests
 
         void DragOnto(C_Bear bear, C_Bear twin)
         {
-            var name = bear.name + "#" + (Commands().ToList().IndexOf(bear.gameObject) + 1);
+            var name = bear.name + "#" + (Commands().Where(g => g.name == bear.name).ToList().IndexOf(bear.gameObject) + 1);
             var at = twin.transform.position;
             Play(string.Format(CultureInfo.InvariantCulture, "drag {0} {1} {2}", name, at.x, at.y), "wait 2");
         }
@@ -110,7 +110,7 @@ namespace Tests
             var merged = Assert.Single(Data.ml_Bear);
             Assert.Equal(1, merged.m_data.m_BearType);
             Assert.Equal(1f, merged.transform.position.x, 1);
-            Assert.Equal("+2", Text("IpsPlus"));
+            Assert.Equal("+1", Text("IpsPlus"));
         }
 
         [Fact]
@@ -205,7 +205,7 @@ namespace Tests
         public void TimeAwayWithTheTractorPaysEveryCreaturesRate()
         {
             NewGame();
-            Spawn(2);
+            Spawn(3);
             C_GameData.m_BearCry = 5;
             C_ShopControl.insctance.f_BuyItem(3);
             Engine.Reset();
@@ -235,6 +235,21 @@ namespace Tests
             Assert.Equal(2000m, C_GameData.m_BearIdea);
             var bear = Assert.Single(Data.ml_Bear);
             Assert.Equal(0, bear.m_data.m_BearType);
+        }
+
+        [Fact]
+        public void IdeasPerSecondStaysTheSumOfTheRatesAfterMergesAndJars()
+        {
+            NewGame();
+            DragOnto(Spawn(1, -1), Spawn(1, 1));
+            DragOnto(Spawn(2, -1, -1), Bears(2)[0]);
+            var merged = Assert.Single(Bears(3));
+            Assert.Equal(4, merged.m_data.m_BearIPS);
+            Assert.Equal(Data.ml_Bear.Sum(b => b.m_data.m_BearIPS), C_GameData.m_BearIdeaPerSecond);
+            // A jar pays three times the rate and leaves the rate as it was.
+            Play("wait 3");
+            Assert.Equal(4, merged.m_data.m_BearIPS);
+            Assert.Equal(Data.ml_Bear.Sum(b => b.m_data.m_BearIPS), C_GameData.m_BearIdeaPerSecond);
         }
     }
 }

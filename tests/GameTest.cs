@@ -33,6 +33,8 @@ namespace Tests
             C_GameData.m_BearIdea = C_GameData.m_BearIdeaPerSecond = 0;
             C_GameData.m_BearCry = C_GameData.TrueEpocheBearCount = 0;
             UnityEngine.Purchasing.StandardPurchasingModule.TestPaid = false;
+            // The same draws each run: a new game's creature lands where the random place puts it.
+            UnityEngine.Random.InitState(0);
             Languages.SetLanguage(Languages.Language.RU);
             Console.SetOut(Output);
         }

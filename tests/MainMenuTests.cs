@@ -84,6 +84,14 @@ namespace Tests
         }
 
         [Fact]
+        public void AMalformedCommandPrintsItsMessageAndThePlayerGoesOn()
+        {
+            System.Console.SetIn(new System.IO.StringReader("drag PlayButton\nwait x\nshow\nquit\n"));
+            Assert.Equal(0, Player.Program.Main(new[] { "MainMenu" }));
+            Assert.Contains("scene MainMenu", Output.ToString());
+        }
+
+        [Fact]
         public void StaticInitializersRunOnce()
         {
             Languages.SetLanguage(Languages.Language.English);

@@ -146,6 +146,22 @@ namespace Tests
         }
 
         [Fact]
+        public void ABoostEndsWithTheRunAndTheNextRunStartsANewOne()
+        {
+            LoadGame();
+            Money(10, 0);
+            Play("click IdeaFastCrystal", "click IdeaFastButton", "wait 3");
+            Engine.Quit();
+            Engine.Reset();
+            Load("GameOne");
+            decimal rate = C_GameData.m_BearIdeaPerSecond;
+            Assert.Equal("X", Text("IdeaFastButtonTimer"));
+            Play("click IdeaFastButton", "wait 0.5");
+            Assert.Equal("00:09", Text("IdeaFastButtonTimer"));
+            Assert.Equal(rate * 2, C_GameData.m_BearIdeaPerSecond);
+        }
+
+        [Fact]
         public void TheSkillsPanelSlidesAndBack()
         {
             LoadGame();

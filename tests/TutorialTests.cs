@@ -15,8 +15,9 @@ namespace Tests
             Assert.True(Shown(1));
             // Only the step's own items answer.
             Assert.False(Find("LanguageButton").GetComponent<Button>().interactable);
-            Play("click LanguageButton");
+            Play("click LanguageButton", "click AutoCreateCrystal");
             Assert.True(Shown(1));
+            Assert.Equal(0, C_SkillsPanelControl.instance.ButtonCreate.m_data.m_lvlPUp);
             Play("click ShopButton");
             Assert.True(Shown(2));
             Play("click ShopClose", "click SkillsToggle", "click ShopButton");
@@ -44,6 +45,8 @@ namespace Tests
             Assert.Throws<System.ArgumentException>(() => Find("TutorialStep6"));
             Assert.True(Find("BuyCoin").GetComponent<BoxCollider>().enabled);
             Assert.True(Find("LanguageButton").GetComponent<Button>().interactable);
+            Play("click AutoCreateCrystal");
+            Assert.Equal(1, C_SkillsPanelControl.instance.ButtonCreate.m_data.m_lvlPUp);
         }
     }
 }
