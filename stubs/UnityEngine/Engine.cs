@@ -311,7 +311,7 @@ namespace UnityEngine
         }
 
         // Instantiate: a deep copy of the hierarchy; references inside it point at the copies.
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position)
+        internal static Object Clone(Object original, Transform parent, bool worldStays)
         {
             if (original is not GameObject && original is not Component)
             {
@@ -330,7 +330,6 @@ namespace UnityEngine
             if (parent == null) t.m_LocalPosition = src.transform.position;
             else if (worldStays) { t.SetParent(parent, false); t.position = src.transform.position; }
             else t.SetParent(parent, false);
-            if (position.HasValue) t.position = position.Value;
             go.SetActive(src.activeSelf);
             return (Object)map[original];
         }

@@ -68,7 +68,7 @@ namespace UnityEngine
         {
             if (transform is RectTransform) return;
             var old = transform;
-            var rt = new RectTransform { m_GameObject = this, m_LocalPosition = old.m_LocalPosition, m_LocalScale = old.m_LocalScale, m_LocalRotation = old.m_LocalRotation, m_Parent = old.m_Parent };
+            var rt = new RectTransform { m_GameObject = this, m_LocalPosition = old.m_LocalPosition, m_LocalScale = old.m_LocalScale, m_Parent = old.m_Parent };
             rt.children.AddRange(old.children);
             foreach (var ch in rt.children) ch.m_Parent = rt;
             if (old.m_Parent != null) old.m_Parent.children[old.m_Parent.children.IndexOf(old)] = rt;
@@ -112,7 +112,6 @@ namespace UnityEngine
     {
         [SerializeField] internal Vector3 m_LocalPosition;
         [SerializeField] internal Vector3 m_LocalScale = Vector3.one;
-        [SerializeField] internal Quaternion m_LocalRotation = Quaternion.identity;
         internal Transform m_Parent;
         internal readonly List<Transform> children = new List<Transform>();
 
@@ -143,7 +142,6 @@ namespace UnityEngine
 
         public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
         public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
-        public Quaternion rotation { get => m_LocalRotation; set => m_LocalRotation = value; }
         public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
         public Vector3 position
         {
@@ -186,6 +184,5 @@ namespace UnityEngine
             get => new Vector2(m_LocalPosition.x, m_LocalPosition.y);
             set => m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z);
         }
-        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
     }
 }
