@@ -43,9 +43,8 @@ namespace UnityEngine
         public static void Start(params Assembly[] game)
         {
             var methods = game.SelectMany(a => a.GetTypes()).SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                .Select(m => (m, a: m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>())).Where(x => x.a != null)
-                .OrderBy(x => x.a.loadType == RuntimeInitializeLoadType.AfterSceneLoad ? 1 : 0).ToList();
-            foreach (var (m, _) in methods) Call(() => m.Invoke(null, null));
+                .Where(m => m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute))).ToList();
+            foreach (var m in methods) Call(() => m.Invoke(null, null));
         }
         public static void RegisterScene(string name, Action build) { if (!scenes.ContainsKey(name)) sceneOrder.Add(name); scenes[name] = build; }
         public static void RegisterPrefab(string path, GameObject prefab) => prefabs[path] = prefab;
