@@ -310,7 +310,7 @@ namespace UnityEngine
         }
 
         // Instantiate: a deep copy of the hierarchy; references inside it point at the copies.
-        internal static Object Clone(Object original, Transform parent, bool worldStays)
+        internal static Object Clone(Object original)
         {
             if (original is not GameObject && original is not Component)
             {
@@ -325,16 +325,13 @@ namespace UnityEngine
             foreach (var kv in map.ToList()) if (kv.Key is Component sc) CopyFields(sc, kv.Value, map);
             go.m_Name = src.name + "(Clone)";
             go.m_Active = false;
-            var t = go.transform;
-            if (parent == null) t.m_LocalPosition = src.transform.position;
-            else if (worldStays) { t.SetParent(parent, false); t.position = src.transform.position; }
-            else t.SetParent(parent, false);
+            go.transform.m_LocalPosition = src.transform.position;
             go.SetActive(src.activeSelf);
             return (Object)map[original];
         }
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
         {
-            var go = new GameObject(src.name, src.transform is RectTransform) { tag = src.tag, layer = src.layer, m_Active = src.m_Active };
+            var go = new GameObject(src.name, src.transform is RectTransform) { m_Active = src.m_Active };
             map[src] = go;
             map[src.transform] = go.transform;
             foreach (var c in src.components)
@@ -356,7 +353,7 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine couldn't be started because the the game object '{owner.name}' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, root = routine, method = method };
+            var c = new Coroutine { owner = owner, method = method };
             c.stack.Push(routine);
             coroutines.Add(c);
             Step(c);
@@ -380,11 +377,10 @@ namespace UnityEngine
                     if (c.stack.Count == 0) c.done = true;
                     continue;
                 }
-                c.notBefore = inFrame ? frameCount + 1 : frameCount; c.until = -1; c.real = false; c.waitFor = null; c.waitOp = null;
+                c.notBefore = inFrame ? frameCount + 1 : frameCount; c.until = -1; c.waitFor = null; c.waitOp = null;
                 switch (e.Current)
                 {
                     case WaitForSeconds w: c.until = time + w.seconds; return;
-                    case WaitForSecondsRealtime r: c.real = true; c.until = utime + r.seconds; return;
                     case Coroutine k: if (k.done) continue; c.waitFor = k; return;
                     case AsyncOperation op: c.waitOp = op; return;
                     case IEnumerator n: c.stack.Push(n); continue;
@@ -399,7 +395,7 @@ namespace UnityEngine
                 if (c.done) continue;
                 if (c.owner.m_Destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; continue; }
                 if (frameCount < c.notBefore || (c.waitFor != null && !c.waitFor.done) || (c.waitOp != null && !c.waitOp.isDone)) continue;
-                if (c.until >= 0 && (c.real ? utime : time) + 1e-5 < c.until) continue;
+                if (c.until >= 0 && time + 1e-5 < c.until) continue;
                 Step(c);
             }
             coroutines.RemoveAll(c => c.done);

@@ -11,8 +11,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool m_Active = true;
         internal string scn;                  // scene of a root object (Engine.DDOL for DontDestroyOnLoad)
-        public string tag = "Untagged";
-        public int layer;
         public Transform transform { get; private set; }
 
         public GameObject() : this("New Game Object") { }
@@ -39,7 +37,6 @@ namespace UnityEngine
             m_Active = value;
             Engine.Refresh(this);
         }
-        public bool CompareTag(string t) => tag == t;
 
         internal void Attach(Component c)
         {
@@ -83,7 +80,6 @@ namespace UnityEngine
             return null;
         }
         public T[] GetComponents<T>() => components.Where(c => !c.m_Destroyed && c is T).Cast<T>().ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
@@ -95,15 +91,6 @@ namespace UnityEngine
             if (!inactive && !go.activeInHierarchy) return;
             list.AddRange(go.GetComponents<T>());
             foreach (var ch in go.transform.children) Collect(ch.gameObject, inactive, list);
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.m_Parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
         }
     }
 
@@ -118,7 +105,6 @@ namespace UnityEngine
 
         public Transform parent { get => m_Parent; set => SetParent(value, true); }
         public Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (ReferenceEquals(p, m_Parent)) return;
