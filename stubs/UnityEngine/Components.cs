@@ -1,20 +1,11 @@
 // Stand-in for UnityEngine (the Unity engine): renderers, colliders, Animator, ParticleSystem, audio, Camera and assets.
 using System;
 using System.Collections.Generic;
-using System.Text;
 using UnityEngine.Audio;
 
 namespace UnityEngine
 {
-    public class Texture : Object { public int width, height; }
-    public class Texture2D : Texture { public Texture2D(int width, int height) { this.width = width; this.height = height; } }
-
-    public class Sprite : Object
-    {
-        public Texture2D texture;
-        public Vector2 pivot;
-        public float pixelsPerUnit = 100;
-    }
+    public class Sprite : Object { }
 
     public class TextAsset : Object
     {
@@ -22,7 +13,6 @@ namespace UnityEngine
         public TextAsset() : this("") { }
         public TextAsset(string text) { m_Text = text; }
         public string text => m_Text;
-        public byte[] bytes => Encoding.UTF8.GetBytes(m_Text);
         public override string ToString() => m_Text;
     }
 
@@ -36,7 +26,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
     public class MeshRenderer : Renderer { }
 
@@ -44,15 +33,12 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text = "";
-        public Color color = Color.white;
-        public TextAnchor anchor;
     }
 
     // The engine hits colliders under the pointer for OnMouse* (Engine.Frame).
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
     }
     public class BoxCollider : Collider
     {
@@ -62,29 +48,25 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger;
     }
     public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; }
 
     public struct Ray
     {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+        public Vector3 origin;
+        public Ray(Vector3 origin) { this.origin = origin; }
     }
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public Transform transform => collider?.transform;
     }
     // Rays go along z from the camera: the nearest enabled BoxCollider whose rect holds the ray's x, y.
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             var c = Engine.Hit(ray.origin, false) as Collider;
-            hitInfo = new RaycastHit { collider = c, point = c ? new Vector3(ray.origin.x, ray.origin.y, c.transform.position.z) : Vector3.zero };
+            hitInfo = new RaycastHit { collider = c };
             return c != null;
         }
     }
@@ -101,14 +83,9 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        public float speed = 1;
-        public string state { get; private set; } = "";
         public void SetTrigger(string name) => values[name] = true;
         public void SetBool(string name, bool value) => values[name] = value;
         public bool GetBool(string name) => values.TryGetValue(name, out var v) && v is bool b && b;
-        public void SetFloat(string name, float value) => values[name] = value;
-        public float GetFloat(string name) => values.TryGetValue(name, out var v) && v is float f ? f : 0;
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0) => state = stateName;
     }
 
     public class ParticleSystem : Component
@@ -117,7 +94,6 @@ namespace UnityEngine
         public bool isPlaying => playing;
         public void Play(bool withChildren = true) => playing = true;
         public void Stop(bool withChildren = true) => playing = false;
-        public void Clear(bool withChildren = true) { }
     }
 
     public class AudioClip : Object
@@ -138,9 +114,9 @@ namespace UnityEngine
         public float volume = 1, pitch = 1;
         public bool loop, mute, playOnAwake = true;
         public AudioMixerGroup outputAudioMixerGroup;
-        bool playing, paused;
+        bool playing;
         double endAt;
-        public bool isPlaying => playing && !paused && (loop || Time.unscaledTime < endAt);
+        public bool isPlaying => playing && (loop || Time.unscaledTime < endAt);
         public float time;
         public bool ignoreListenerPause;
 
@@ -151,12 +127,11 @@ namespace UnityEngine
         public void Play()
         {
             if (clip == null) return;
-            playing = true; paused = false;
+            playing = true;
             endAt = Time.unscaledTime + clip.length / Math.Max(Math.Abs(pitch), 0.01f);
             Sound(clip, volume, mute);
         }
         public void Stop() => playing = false;
-        public void Pause() => paused = true;
         internal override void OnLive() { if (playOnAwake && !playing) Play(); }
     }
 
@@ -184,7 +159,7 @@ namespace UnityEngine
             var c = transform.position;
             return new Vector3((w.x - c.x) / Upp + Screen.width / 2f, (w.y - c.y) / Upp + Screen.height / 2f, w.z);
         }
-        public Ray ScreenPointToRay(Vector3 p) { var w = ScreenToWorldPoint(p); return new Ray(new Vector3(w.x, w.y, transform.position.z), Vector3.forward); }
+        public Ray ScreenPointToRay(Vector3 p) { var w = ScreenToWorldPoint(p); return new Ray(new Vector3(w.x, w.y, transform.position.z)); }
     }
 }
 

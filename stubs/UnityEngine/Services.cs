@@ -17,7 +17,6 @@ namespace UnityEngine
         public static float deltaTime => timeScale / 30f;
         public static float unscaledDeltaTime => 1 / 30f;
         public static float unscaledTime => (float)Engine.utime;
-        public static int frameCount => Engine.frameCount;
     }
 
     public static class Screen
@@ -41,13 +40,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Console.Error.WriteLine(message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Console.Error.WriteLine(message);
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e) => Console.Error.WriteLine(e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
-        public static void LogException(Exception e, Object context) => LogException(e);
     }
 
     // Kept in a JSON file: $PLAYERPREFS, else <LocalApplicationData>/Game/playerprefs.json; read lazily, written by Save.
@@ -124,7 +119,6 @@ namespace UnityEngine
         }
 
         public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
         public static Object[] LoadAll(string path, Type type)
         {
             var list = new List<Object>();
@@ -167,23 +161,20 @@ namespace UnityEngine
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static bool isMobilePlatform => true;
         public static bool isEditor => false;
-        public static bool isPlaying => true;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.NotReachable;
         public static SystemLanguage systemLanguage =>
             Enum.TryParse(Environment.GetEnvironmentVariable("SYSTEM_LANGUAGE"), true, out SystemLanguage l) ? l : SystemLanguage.English;
         public static string version => "1.0";
         public static string unityVersion => "2019.4.40f1";
         public static void OpenURL(string url) => Console.WriteLine("[url] " + url);
-        public static void Quit() { Console.WriteLine("[quit]"); Engine.Quit(); }
     }
 
     // System.Text.Json over the fields Unity serializes (public or [SerializeField]; no properties, no Object references).
     public static class JsonUtility
     {
-        static readonly JsonSerializerOptions opts = Make(false), pretty = Make(true);
-        static JsonSerializerOptions Make(bool indent) => new JsonSerializerOptions
+        static readonly JsonSerializerOptions opts = new JsonSerializerOptions
         {
-            IncludeFields = true, WriteIndented = indent, AllowTrailingCommas = true,
+            IncludeFields = true, AllowTrailingCommas = true,
             TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { Fields } }
         };
         static void Fields(JsonTypeInfo ti)
@@ -202,7 +193,5 @@ namespace UnityEngine
         }
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
         public static object FromJson(string json, Type type) => JsonSerializer.Deserialize(json, type, opts);
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : opts);
     }
 }
