@@ -8,11 +8,9 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad }
+    public enum Ease { Linear }
 
-    public enum LoopType { Restart, Yoyo }
-
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+    public enum LogBehaviour { Verbose }
 
     public interface IDOTweenInit
     {
@@ -24,7 +22,6 @@ namespace DG.Tweening
         internal object target;
         internal float duration, delay, elapsed;
         internal int loops = 1;
-        internal LoopType loopType;
         internal bool ignoreTimeScale, completed, killed;
         internal TweenCallback onUpdate, onComplete;
 
@@ -44,15 +41,8 @@ namespace DG.Tweening
                 return false;
             end = end || (loops >= 0 && q >= duration * loops);
             float f = 1;
-            if (end)
-                f = loopType == LoopType.Yoyo && loops % 2 == 0 ? 0 : 1;
-            else if (duration > 0)
-            {
-                int k = (int)(q / duration);
-                f = q / duration - k;
-                if (loopType == LoopType.Yoyo && k % 2 == 1)
-                    f = 1 - f;
-            }
+            if (!end && duration > 0)
+                f = q / duration - (int)(q / duration);
             Apply(f, end);
             onUpdate?.Invoke();
             if (end)
@@ -194,12 +184,7 @@ namespace DG.Tweening
     {
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
 
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
-        {
-            t.loops = loops;
-            t.loopType = loopType;
-            return t;
-        }
+        public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops; return t; }
 
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { return t; }
 

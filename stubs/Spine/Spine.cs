@@ -65,8 +65,6 @@ namespace Spine
 
     public class Skin
     {
-        public Skin(string name) { Name = name; }
-
         public string Name { get; }
     }
 
@@ -99,9 +97,7 @@ namespace Spine
 
     public class TrackEntry
     {
-        public int TrackIndex { get; internal set; }
         public Animation Animation { get; internal set; }
-        public bool Loop { get; set; }
         public float TrackTime { get; set; }
     }
 
@@ -116,7 +112,7 @@ namespace Spine
             Animation animation = data.FindAnimation(animationName);
             if (animation == null)
                 throw new System.ArgumentException("Animation not found: " + animationName, nameof(animationName));
-            return new TrackEntry { TrackIndex = trackIndex, Animation = animation, Loop = loop };
+            return new TrackEntry { Animation = animation };
         }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         public static string ResourcesRoot = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
         public static readonly List<Exception> Errors = new List<Exception>();   // exceptions thrown by messages (also printed)
-        public static bool QuitRequested;                                        // set by Application.Quit / Engine.Quit
         internal static event Action Tick;
 
         internal const string DDOL = "DontDestroyOnLoad";
@@ -21,7 +20,6 @@ namespace UnityEngine
         internal static readonly List<Behaviour> behaviours = new List<Behaviour>();    // creation order
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>(StringComparer.OrdinalIgnoreCase);
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        internal static readonly List<string> sceneOrder = new List<string>();
         internal static string activeScene;
         internal static double time, utime;
         internal static int frameCount;
@@ -31,7 +29,6 @@ namespace UnityEngine
         internal static readonly List<(Object obj, double at)> destroyQueue = new List<(Object, double)>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Inv> invokes = new List<Inv>();
-        internal static readonly List<(AsyncOperation op, string scene, int frames)> loads = new List<(AsyncOperation, string, int)>();
         internal static string pendingScene;
         static bool building, inFrame, loading;
         static GameObject holder, mouseTarget;
@@ -46,7 +43,7 @@ namespace UnityEngine
                 .Where(m => m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute))).ToList();
             foreach (var m in methods) Call(() => m.Invoke(null, null));
         }
-        public static void RegisterScene(string name, Action build) { if (!scenes.ContainsKey(name)) sceneOrder.Add(name); scenes[name] = build; }
+        public static void RegisterScene(string name, Action build) => scenes[name] = build;
         public static void RegisterPrefab(string path, GameObject prefab) => prefabs[path] = prefab;
         public static IEnumerable<GameObject> Roots => objects.Where(g => g.transform.m_Parent == null && !g.m_Destroyed && g != holder).ToList();
 
@@ -106,13 +103,6 @@ namespace UnityEngine
             foreach (var d in destroyQueue.Where(d => d.at <= time + 1e-5).ToList()) { destroyQueue.Remove(d); DestroyNow(d.obj); }
             inFrame = false;
             if (pendingScene != null) { var s = pendingScene; pendingScene = null; LoadNow(s); }
-            for (int i = 0; i < loads.Count; i++)
-            {
-                var (op, s, n) = loads[i];
-                loads[i] = (op, s, ++n);
-                op.progress = Math.Max(op.progress, 0.9f);
-                if (n >= 2 && op.allowSceneActivation) { loads.RemoveAt(i--); LoadNow(s); op.Complete(); }
-            }
             time += Time.timeScale / 30.0;
             utime += 1 / 30.0;
             frameCount++;
@@ -124,13 +114,12 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var g in objects.Where(g => g.transform.m_Parent == null).ToList()) DestroyNow(g);
-            objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); loads.Clear(); prefabs.Clear();
+            objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); prefabs.Clear();
             Resources.Clear();
             Errors.Clear();
             holder = null; defaultCam = null; mouseTarget = null; pendingScene = null; activeScene = null;
             time = utime = 0; frameCount = 0; Time.timeScale = 1;
             pointer = Vector3.zero; held = downEdge = upEdge = false; keysDown.Clear();
-            QuitRequested = false;
             DG.Tweening.DOTween.KillAll();
             Application.internetReachability = NetworkReachability.NotReachable;
             AudioListener.volume = 1;
@@ -141,7 +130,6 @@ namespace UnityEngine
         {
             foreach (var b in behaviours.ToArray()) if (b.awoken && !b.m_Destroyed && b.gameObject.activeInHierarchy) Send(b, "OnApplicationQuit");
             PlayerPrefs.Save();
-            QuitRequested = true;
         }
         public static void Pause(bool paused)
         {
@@ -377,12 +365,10 @@ namespace UnityEngine
                     if (c.stack.Count == 0) c.done = true;
                     continue;
                 }
-                c.notBefore = inFrame ? frameCount + 1 : frameCount; c.until = -1; c.waitFor = null; c.waitOp = null;
+                c.notBefore = inFrame ? frameCount + 1 : frameCount; c.until = -1;
                 switch (e.Current)
                 {
                     case WaitForSeconds w: c.until = time + w.seconds; return;
-                    case Coroutine k: if (k.done) continue; c.waitFor = k; return;
-                    case AsyncOperation op: c.waitOp = op; return;
                     case IEnumerator n: c.stack.Push(n); continue;
                     default: return;
                 }
@@ -394,7 +380,7 @@ namespace UnityEngine
             {
                 if (c.done) continue;
                 if (c.owner.m_Destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; continue; }
-                if (frameCount < c.notBefore || (c.waitFor != null && !c.waitFor.done) || (c.waitOp != null && !c.waitOp.isDone)) continue;
+                if (frameCount < c.notBefore) continue;
                 if (c.until >= 0 && time + 1e-5 < c.until) continue;
                 Step(c);
             }

@@ -110,17 +110,7 @@ namespace UnityEngine
         internal int notBefore;
         internal double until = -1;
         internal bool done;
-        internal Coroutine waitFor;
-        internal AsyncOperation waitOp;
     }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; }
-        public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
-        internal void Complete() { progress = 1; isDone = true; completed?.Invoke(this); }
-    }
+    public class AsyncOperation : YieldInstruction { }
 }

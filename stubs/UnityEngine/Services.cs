@@ -152,7 +152,7 @@ namespace UnityEngine
             return cache[(file, kind)] = o;
         }
 
-        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
     }
 
     // Plays the Android player.
