@@ -58,7 +58,7 @@ namespace Tests
             {
                 // ManagerGoogle keeps its networks for the whole process: the other tests want ads.
                 var networks = (IAdProvider[])typeof(ManagerGoogle).GetField("providers", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-                foreach (var network in networks) network.EnableAds();
+                foreach (OBTAVEL.AdProviderBase network in networks) network.EnableAds();
             }
         }
 

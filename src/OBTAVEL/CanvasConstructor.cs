@@ -21,9 +21,7 @@ namespace OBTAVEL
         {
             baseObject = new GameObject(name, typeof(RectTransform));
             baseTran = baseObject.GetComponent<RectTransform>();
-            Canvas canvas = baseObject.AddComponent<Canvas>();
-            canvas.renderMode = RenderMode.ScreenSpaceOverlay;
-            canvas.sortingOrder = short.MaxValue;
+            baseObject.AddComponent<Canvas>();
         }
 
         /// <summary>
@@ -73,7 +71,6 @@ namespace OBTAVEL
             Toggle toggle = item.gameObject.AddComponent<Toggle>();
             toggle.isOn = isOn;
             ChangeToggle change = item.gameObject.AddComponent<ChangeToggle>();
-            change.toggle = toggle;
             change.onChange = onChange;
             toggle.onValueChanged.AddListener(change.Change);
             return toggle;

@@ -9,7 +9,6 @@ namespace OBTAVEL
     /// </summary>
     public class ChangeToggle : MonoBehaviour
     {
-        public Toggle toggle;
         public Action<ChangeToggle, bool> onChange;
 
         public void Change(bool isOn)

@@ -15,9 +15,6 @@ namespace OBTAVEL
 
 	public interface IExternalLinkBuilder
 	{
-		void CreateLink();
-
-		void DestroyLink();
 	}
 
 	/// <summary>

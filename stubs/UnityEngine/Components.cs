@@ -71,13 +71,8 @@ namespace UnityEngine
         }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     [RequireComponent(typeof(RectTransform))]
-    public class Canvas : Behaviour
-    {
-        public RenderMode renderMode;
-        public int sortingOrder;
-    }
+    public class Canvas : Behaviour { }
 
     // Parameters are kept as values; there are no animation clips.
     public class Animator : Behaviour

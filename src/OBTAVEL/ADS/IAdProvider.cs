@@ -10,10 +10,8 @@ namespace OBTAVEL.ADS
         event Action OnRewardedCompleted;
         event Action<string, bool> OnMessageLogged;
 
-        AdNetwork GetNetworkType();
         void Init(bool ads_enabled, bool children_tagged, bool for_families, bool non_personalized, object settings);
         void DisableAds();
-        void EnableAds();
         bool IsBannerAdAvailable();
         void ShowBannerAd(bool show);
         void RefreshBannerAd(AdPosition ad_pos, AdSize ad_size);

@@ -11,10 +11,6 @@ namespace OBTAVEL.Audio
 		static readonly Dictionary<int, AudioStream> streams = new Dictionary<int, AudioStream>();
 		static PlayingSound music;
 
-		protected AudioControllerBase()
-		{
-		}
-
 		public static AudioStream GetStream(int group)
 		{
 			AudioStream stream;

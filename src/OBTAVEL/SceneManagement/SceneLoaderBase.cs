@@ -55,7 +55,7 @@ namespace OBTAVEL.SceneManagement
 				suspended_scene = string.Empty;
 			else if (ShowOffer(scene))
 				return null;
-			return Run(Load(scene, scene_load_mode), null, transition_type, fade_duration);
+			return Run(Load(scene, scene_load_mode), null, fade_duration);
 		}
 
 		/// <summary> A transition without a scene switch: nothing loads behind it, so on_obscured runs at once; after at its end. </summary>
@@ -64,13 +64,13 @@ namespace OBTAVEL.SceneManagement
 			if (transition != null)
 				return transition;
 			on_obscured();
-			return Run(Call(null), after, TransitionMethod.Fade, override_duration);
+			return Run(Call(null), after, override_duration);
 		}
 
-		static TransitionHandler Run(IEnumerator on_obscured, Action after, TransitionMethod method, float duration)
+		static TransitionHandler Run(IEnumerator on_obscured, Action after, float duration)
 		{
 			transition = ServiceRunner.Instance.gameObject.AddComponent<TransitionHandler>();
-			transition.Run(method, duration, on_obscured, after);
+			transition.Run(duration, on_obscured, after);
 			return transition;
 		}
 

@@ -17,12 +17,10 @@ namespace OBTAVEL.SceneManagement
 	{
 		public const float default_duration = 0.5f;
 
-		public TransitionMethod method;
 		public float duration;
 
-		internal void Run(TransitionMethod transition_method, float transition_duration, IEnumerator on_obscured, Action after)
+		internal void Run(float transition_duration, IEnumerator on_obscured, Action after)
 		{
-			method = transition_method;
 			duration = transition_duration < 0f ? default_duration : transition_duration;
 			StartCoroutine(Transition(on_obscured, after));
 		}
