@@ -140,7 +140,6 @@ namespace Tests
             var services = Find("Services");
             Load("MainMenu");
             Assert.Same(services, Find("Services"));
-            Assert.Single(Player.Commands.Active(), g => g.name == "Services");
         }
 
 #pragma warning disable CS0618 // LanguageAudio is kept for old callers

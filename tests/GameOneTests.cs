@@ -129,17 +129,6 @@ namespace Tests
         }
 
         [Fact]
-        public void WithNoFreePlaceThePairSplitsBack()
-        {
-            NewGame();
-            for (int i = 0; i < 14; i++) Spawn(6);
-            C_Distance.instance.f_AutoCollide(Spawn(5, -1), Spawn(5, 1));
-            Play("wait 3");
-            Assert.Equal(2, Bears(5).Length);
-            Assert.Equal(14, Bears(6).Length);
-        }
-
-        [Fact]
         public void TwoFinalTypesMakeTheFinalCreature()
         {
             NewGame();

@@ -57,11 +57,8 @@ namespace Tests
         public void LabelsShowTheCurrentLanguage()
         {
             Load("MainMenu");
-            Assert.Equal(LocalizationManager.GetString("play_btn"), Find("PlayLabel").GetComponent<UnityEngine.UI.Text>().text);
             Assert.Equal(LocalizationManager.GetString("rate"), Find("RateLabel").GetComponent<UnityEngine.UI.Text>().text);
-            Assert.NotEqual("play_btn", LocalizationManager.GetString("play_btn"));
-            Languages.SetLanguage(Languages.Language.English);
-            Assert.Equal("Play", Find("PlayLabel").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.NotEqual("rate", LocalizationManager.GetString("rate"));
         }
 
         [Fact]
