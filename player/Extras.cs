@@ -10,7 +10,7 @@ using static Player.Kit;
 namespace Player
 {
     /// <summary>
-    /// The GameOne parts of issue 7: the rate-me dialog of the era switch, the banner's external link,
+    /// More GameOne objects: the rate-me dialog of the era switch, the banner's external link,
     /// the WOW light, the jar text's sorting layer, the era bar's switch animation, the pause menu and
     /// the DordeTia side buttons.
     /// </summary>
