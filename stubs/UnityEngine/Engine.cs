@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         public static string ResourcesRoot = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
         public static readonly List<Exception> Errors = new List<Exception>();   // exceptions thrown by messages (also printed)
-        public static bool QuitRequested;                                        // set by Application.Quit / Engine.Quit
         internal static event Action Tick;
 
         internal const string DDOL = "DontDestroyOnLoad";
@@ -21,7 +20,6 @@ namespace UnityEngine
         internal static readonly List<Behaviour> behaviours = new List<Behaviour>();    // creation order
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>(StringComparer.OrdinalIgnoreCase);
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        internal static readonly List<string> sceneOrder = new List<string>();
         internal static string activeScene;
         internal static double time, utime;
         internal static int frameCount;
@@ -31,7 +29,6 @@ namespace UnityEngine
         internal static readonly List<(Object obj, double at)> destroyQueue = new List<(Object, double)>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Inv> invokes = new List<Inv>();
-        internal static readonly List<(AsyncOperation op, string scene, int frames)> loads = new List<(AsyncOperation, string, int)>();
         internal static string pendingScene;
         static bool building, inFrame, loading;
         static GameObject holder, mouseTarget;
@@ -43,11 +40,10 @@ namespace UnityEngine
         public static void Start(params Assembly[] game)
         {
             var methods = game.SelectMany(a => a.GetTypes()).SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                .Select(m => (m, a: m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>())).Where(x => x.a != null)
-                .OrderBy(x => x.a.loadType == RuntimeInitializeLoadType.AfterSceneLoad ? 1 : 0).ToList();
-            foreach (var (m, _) in methods) Call(() => m.Invoke(null, null));
+                .Where(m => m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute))).ToList();
+            foreach (var m in methods) Call(() => m.Invoke(null, null));
         }
-        public static void RegisterScene(string name, Action build) { if (!scenes.ContainsKey(name)) sceneOrder.Add(name); scenes[name] = build; }
+        public static void RegisterScene(string name, Action build) => scenes[name] = build;
         public static void RegisterPrefab(string path, GameObject prefab) => prefabs[path] = prefab;
         public static IEnumerable<GameObject> Roots => objects.Where(g => g.transform.m_Parent == null && !g.m_Destroyed && g != holder).ToList();
 
@@ -107,13 +103,6 @@ namespace UnityEngine
             foreach (var d in destroyQueue.Where(d => d.at <= time + 1e-5).ToList()) { destroyQueue.Remove(d); DestroyNow(d.obj); }
             inFrame = false;
             if (pendingScene != null) { var s = pendingScene; pendingScene = null; LoadNow(s); }
-            for (int i = 0; i < loads.Count; i++)
-            {
-                var (op, s, n) = loads[i];
-                loads[i] = (op, s, ++n);
-                op.progress = Math.Max(op.progress, 0.9f);
-                if (n >= 2 && op.allowSceneActivation) { loads.RemoveAt(i--); LoadNow(s); op.Complete(); }
-            }
             time += Time.timeScale / 30.0;
             utime += 1 / 30.0;
             frameCount++;
@@ -125,13 +114,12 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var g in objects.Where(g => g.transform.m_Parent == null).ToList()) DestroyNow(g);
-            objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); loads.Clear(); prefabs.Clear();
+            objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); prefabs.Clear();
             Resources.Clear();
             Errors.Clear();
             holder = null; defaultCam = null; mouseTarget = null; pendingScene = null; activeScene = null;
             time = utime = 0; frameCount = 0; Time.timeScale = 1;
             pointer = Vector3.zero; held = downEdge = upEdge = false; keysDown.Clear();
-            QuitRequested = false;
             DG.Tweening.DOTween.KillAll();
             Application.internetReachability = NetworkReachability.NotReachable;
             AudioListener.volume = 1;
@@ -142,7 +130,6 @@ namespace UnityEngine
         {
             foreach (var b in behaviours.ToArray()) if (b.awoken && !b.m_Destroyed && b.gameObject.activeInHierarchy) Send(b, "OnApplicationQuit");
             PlayerPrefs.Save();
-            QuitRequested = true;
         }
         public static void Pause(bool paused)
         {
@@ -311,7 +298,7 @@ namespace UnityEngine
         }
 
         // Instantiate: a deep copy of the hierarchy; references inside it point at the copies.
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position)
+        internal static Object Clone(Object original)
         {
             if (original is not GameObject && original is not Component)
             {
@@ -326,17 +313,13 @@ namespace UnityEngine
             foreach (var kv in map.ToList()) if (kv.Key is Component sc) CopyFields(sc, kv.Value, map);
             go.m_Name = src.name + "(Clone)";
             go.m_Active = false;
-            var t = go.transform;
-            if (parent == null) t.m_LocalPosition = src.transform.position;
-            else if (worldStays) { t.SetParent(parent, false); t.position = src.transform.position; }
-            else t.SetParent(parent, false);
-            if (position.HasValue) t.position = position.Value;
+            go.transform.m_LocalPosition = src.transform.position;
             go.SetActive(src.activeSelf);
             return (Object)map[original];
         }
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
         {
-            var go = new GameObject(src.name, src.transform is RectTransform) { tag = src.tag, layer = src.layer, m_Active = src.m_Active };
+            var go = new GameObject(src.name, src.transform is RectTransform) { m_Active = src.m_Active };
             map[src] = go;
             map[src.transform] = go.transform;
             foreach (var c in src.components)
@@ -358,7 +341,7 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine couldn't be started because the the game object '{owner.name}' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, root = routine, method = method };
+            var c = new Coroutine { owner = owner, method = method };
             c.stack.Push(routine);
             coroutines.Add(c);
             Step(c);
@@ -382,13 +365,10 @@ namespace UnityEngine
                     if (c.stack.Count == 0) c.done = true;
                     continue;
                 }
-                c.notBefore = inFrame ? frameCount + 1 : frameCount; c.until = -1; c.real = false; c.waitFor = null; c.waitOp = null;
+                c.notBefore = inFrame ? frameCount + 1 : frameCount; c.until = -1;
                 switch (e.Current)
                 {
                     case WaitForSeconds w: c.until = time + w.seconds; return;
-                    case WaitForSecondsRealtime r: c.real = true; c.until = utime + r.seconds; return;
-                    case Coroutine k: if (k.done) continue; c.waitFor = k; return;
-                    case AsyncOperation op: c.waitOp = op; return;
                     case IEnumerator n: c.stack.Push(n); continue;
                     default: return;
                 }
@@ -400,8 +380,8 @@ namespace UnityEngine
             {
                 if (c.done) continue;
                 if (c.owner.m_Destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; continue; }
-                if (frameCount < c.notBefore || (c.waitFor != null && !c.waitFor.done) || (c.waitOp != null && !c.waitOp.isDone)) continue;
-                if (c.until >= 0 && (c.real ? utime : time) + 1e-5 < c.until) continue;
+                if (frameCount < c.notBefore) continue;
+                if (c.until >= 0 && time + 1e-5 < c.until) continue;
                 Step(c);
             }
             coroutines.RemoveAll(c => c.done);
