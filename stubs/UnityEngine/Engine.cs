@@ -131,10 +131,6 @@ namespace UnityEngine
             foreach (var b in behaviours.ToArray()) if (b.awoken && !b.m_Destroyed && b.gameObject.activeInHierarchy) Send(b, "OnApplicationQuit");
             PlayerPrefs.Save();
         }
-        public static void Pause(bool paused)
-        {
-            foreach (var b in behaviours.ToArray()) if (b.awoken && !b.m_Destroyed && b.gameObject.activeInHierarchy) Send(b, "OnApplicationPause", paused);
-        }
 
         // ---- messages ----
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
