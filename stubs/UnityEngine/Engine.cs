@@ -142,14 +142,14 @@ namespace UnityEngine
                     .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args);
             return methods[(type, name, args)] = m;
         }
-        internal static void Send(Behaviour b, string name, object arg = null)
+        internal static void Send(Behaviour b, string name)
         {
             if (b is not MonoBehaviour mb) return;
-            var m = Method(b.GetType(), name, arg == null ? 0 : 1);
+            var m = Method(b.GetType(), name, 0);
             if (m == null) return;
             Call(() =>
             {
-                if (m.Invoke(b, arg == null ? null : new[] { arg }) is IEnumerator e) mb.StartCoroutine(e);
+                if (m.Invoke(b, null) is IEnumerator e) mb.StartCoroutine(e);
             });
         }
         static void Call(Action a)
