@@ -86,7 +86,7 @@ public class C_Bear : MonoBehaviour
         _posParticle = _particle.transform.localPosition;
         if (_parashut != null)
         {
-            _posParashut = parashut.transform.localPosition;
+            _posParashut = _parashut.transform.localPosition;
         }
     }
 

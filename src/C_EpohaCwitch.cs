@@ -255,7 +255,7 @@ public class C_EpohaCwitch : MonoBehaviour
         {
             // This waits until the previous group's last pair has finished its arrows. show_smth
             // stays true after the earlier pairs and is only cleared by the delayed call for the
-            // last pair (condition true).
+            // last pair (condition true) or by a skipped pair.
             while (show_smth)
                 yield return null;
             var gr = group;
@@ -271,10 +271,12 @@ public class C_EpohaCwitch : MonoBehaviour
                 // seconds.
                 yield return new  WaitForSeconds(1f + j * 0.3f);
 
-                // The pair is skipped if either bear is in the pool. Skipping the last pair this
-                // way leaves show_smth set.
+                // The pair is skipped if either bear is in the pool, and the flag is cleared, as
+                // no delayed call will clear it for a skipped pair.
                 if (gr.ToList().GetRange(j,2).All(b => !b.inPool))
                     ShowHintForPair(gr.ToList().GetRange(j,2),i, j+2 >= count);
+                else
+                    show_smth = false;
             }
             ++i;
         }

@@ -114,7 +114,7 @@ public class C_GameController : MonoBehaviour
 				C_SkillsPanelControl.instance.f_IdeaFast();
 				break;
 			case ButtonType.eBearCollide:
-				// Buying the auto-merge does not switch it on; its button does, timing from now.
+				// The auto-merge's button switches it on, timing from now.
 				C_SkillsPanelControl.instance.ButtonCollide.m_data.m_IsActive = true;
 				C_SkillsPanelControl.instance.ButtonCollide.m_data.m_TimeToRepeat = Time.time;
 				break;

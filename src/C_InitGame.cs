@@ -192,7 +192,7 @@ public class C_InitGame : MonoBehaviour
 
 	void CheckSameBears(int typeNewBear)
 	{
-		if(C_GameData.Instance.ml_Bear.Any(bear => bear.m_data.m_BearType == typeNewBear))
+		if(C_GameData.Instance.ml_Bear.Count(bear => bear.m_data.m_BearType == typeNewBear) > 1)
 			C_EpohaCwitch.Instance.MarkEpohaByBear(typeNewBear);
 	}
 

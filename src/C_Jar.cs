@@ -141,7 +141,8 @@ public class C_Jar : MonoBehaviour
         C_ShopControl.insctance.f_SetEnabledButtonsInSkillsShop();
 
 
-        _bear.dop_points = 0;
+        if (!byCrystal)
+            _bear.dop_points = 0;
         sprRenderer.enabled = false;
         boxCollider.enabled = false;
         _points.transform.localPosition = Vector3.zero;

@@ -78,6 +78,7 @@ public class C_PowerUp : MonoBehaviour
     public void ReturnToPool()
     {
         SetPoolParent();
+        OnMouseBUp = null;
         if (OnReturnToPool != null)
             OnReturnToPool();
     }

@@ -247,11 +247,11 @@ public class C_ShopControl : MonoBehaviour
         IEnumerable<Button> companiesWhereDontHaveMoney = ml_bearShopButtonsCoin.Where(i => i.interactable == false);
 
 
-        // After the descending sort the first button has the highest IPS. First throws when no
-        // coin button is interactable.
+        // After the descending sort the first button has the highest IPS; none when no coin
+        // button is interactable, and then the loop below does not run.
         var descCompanies = companiesWhereHaveMoney.OrderByDescending(i => i.gameObject.GetComponent<C_Price>().IPS);
         
-        Button min = descCompanies.First();
+        Button min = descCompanies.FirstOrDefault();
         
         for (int i = 0; i < companiesWhereHaveMoney.ToList<Button>().Count; i++)
         {
@@ -474,7 +474,7 @@ public class C_ShopControl : MonoBehaviour
                         C_SkillsPanelControl.instance.ButtomIdeaFast.m_data.m_IsBuy = true;
                         C_SkillsPanelControl.instance.f_OpenIdeaFast(true);
                         C_GameData.m_BearCry -= (int)C_SkillsPanelControl.instance.ButtomIdeaFast.m_data.price;
-                        if (!C_SkillsPanelControl.instance.ButtomIdeaFast.m_data.m_IsBuy)
+                        if (C_SkillsPanelControl.instance.ButtomIdeaFast.m_data.m_lvlPUp == 1)
                         {
                             C_GameController.Instance.f_AutoButClick(ButtonType.eBearIdeaFast);
                         }
@@ -491,7 +491,7 @@ public class C_ShopControl : MonoBehaviour
                         C_GameData.m_BearCry -= (int)C_SkillsPanelControl.instance.ButtonCollide.m_data.price;
                         C_SkillsPanelControl.instance.ButtonCollide.m_data.m_IsBuy = true;
                         C_SkillsPanelControl.instance.f_OpenBearColllide(true);
-                        if (!C_SkillsPanelControl.instance.ButtonCollide.m_data.m_IsBuy)
+                        if (C_SkillsPanelControl.instance.ButtonCollide.m_data.m_lvlPUp == 1)
                         {
                             C_GameController.Instance.f_AutoButClick(ButtonType.eBearCollide);
                         }

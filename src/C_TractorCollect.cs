@@ -147,17 +147,25 @@ public class C_TractorCollect : MonoBehaviour
     /// <summary>
     /// Reads the Date header of an HTTP response, which is in RFC 1123 form in GMT. AssumeUniversal
     /// without AdjustToUniversal returns it as local time, so it compares directly with
-    /// DateTime.Now. The request blocks the calling thread until the response arrives.
+    /// DateTime.Now. The request blocks the calling thread until the response arrives; when it
+    /// fails, local time stands in.
     /// </summary>
     public static DateTime GetNistTime()
     {
         DateTime dateTime = DateTime.MinValue;
 
         HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://www.microsoft.com");
-        using (WebResponse response = request.GetResponse())
+        try
         {
-            string todaysDates = response.Headers["date"];
-            dateTime = DateTime.ParseExact(todaysDates,"ddd, dd MMM yyyy HH:mm:ss 'GMT'",CultureInfo.InvariantCulture.DateTimeFormat,DateTimeStyles.AssumeUniversal);
+            using (WebResponse response = request.GetResponse())
+            {
+                string todaysDates = response.Headers["date"];
+                dateTime = DateTime.ParseExact(todaysDates,"ddd, dd MMM yyyy HH:mm:ss 'GMT'",CultureInfo.InvariantCulture.DateTimeFormat,DateTimeStyles.AssumeUniversal);
+            }
+        }
+        catch (WebException)
+        {
+            dateTime = DateTime.Now;
         }
 
         return dateTime;

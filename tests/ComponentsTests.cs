@@ -35,8 +35,13 @@ namespace Tests
             Play("key Escape");
             Assert.False(Shown("HiddenInfo"));
             Logo(8);
+            var status = Player.Commands.Active().Select(g => g.GetComponent<UnityEngine.UI.Text>()).First(t => t && t.text.Contains("INTER_COMMERCE"));
             Play("click Close");
             Assert.False(Shown("HiddenInfo"));
+            // A closed window no longer follows the ads.
+            status.text = "";
+            ManagerGoogle.ShowInterstitial(false, true);
+            Assert.Equal("", status.text);
             AudioController.GetGroup(StreamGroup.MUSIC).Mute(false, false);
             OBTAVELSettings.isUnlockedProgress = false;
         }
@@ -175,6 +180,8 @@ namespace Tests
             Assert.Equal((2f, 0f), (skeleton.GetAnimationDuration("walk"), skeleton.GetAnimationDuration("run")));
             Assert.Equal((0.4f, 0f), (skeleton.GetAnimationEventTime("step"), skeleton.GetAnimationEventTime("jump")));
             Assert.InRange(new Spine.AnimationState(data).SetAnimationAtRandomFrame(0, "walk", true).TrackTime, 0f, 2f);
+            // A start given in percent of the clip: half way.
+            Assert.Equal(1f, new Spine.AnimationState(data).SetAnimationWithDuration(0, "walk", true, 50).TrackTime);
 
             Assert.True(typeof(OBTAVEL.Linker.SettingsPanel).IsSameOrSubclassOf(typeof(SettingsPanel)));
             Assert.True(typeof(SettingsPanel).IsSameOrSubclassOf(typeof(SettingsPanel)));

@@ -29,6 +29,24 @@ namespace Tests
         }
 
         [Fact]
+        public void AReusedPowerUpPlaysOneBonusARelease()
+        {
+            LoadGame();
+            Play("drag bear1(Clone) -2 -3");
+            // Each kind touched before, so only the release's bonus sound plays.
+            foreach (var kind in System.Enum.GetNames(typeof(TypeCrystales))) PlayerPrefs.SetInt(kind, 1);
+            // Two in the pool: the third drop is the first one again.
+            for (int i = 0; i < 3; i++)
+            {
+                C_PowerUpManager.Instance.f_CreateInitNewPowerUp();
+                Play("wait 2.1");
+                int before = Output.ToString().Split("[sound] bonus").Length;
+                Play($"drag {Dropped().name} -2 -3");
+                Assert.Equal(before + 1, Output.ToString().Split("[sound] bonus").Length);
+            }
+        }
+
+        [Fact]
         public void SpeedUpsDivideTheJarTimeForPowerTime()
         {
             LoadGame();

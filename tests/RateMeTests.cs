@@ -91,6 +91,16 @@ namespace Tests
             Fresh();
             Assert.True(Offered("click Star5"));
             Assert.False(Offered());
+
+            // Closed at once after a positive star: one rating, one store page, one close.
+            PlayerPrefs.DeleteAll();
+            Fresh();
+            int closes = 0, urls = Output.ToString().Split("[url]").Length;
+            System.Action<bool> onClose = positive => closes++;
+            RateMeModule.OnCloseDialogue += onClose;
+            Assert.True(Offered("click Star5", "click RateMeClose"));
+            RateMeModule.OnCloseDialogue -= onClose;
+            Assert.Equal((1, 1, urls + 1), (closes, PlayerPrefs.GetInt("RateMeModule:positive"), Output.ToString().Split("[url]").Length));
         }
 
         [Fact]

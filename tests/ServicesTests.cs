@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using OBTAVEL.GameServices;
 using UnityEngine;
@@ -40,6 +42,10 @@ namespace Tests
             achievements.ReportProgress("unknown", 1);
             Assert.Equal("5", Saved("Achievements_merges"));
             Assert.Equal("1", Saved("Achievements_era"));
+            // The next start counts on from the stored progress.
+            Init();
+            new AchievementsManager().ReportProgress("merges", 1);
+            Assert.Equal("6", Saved("Achievements_merges"));
             foreach (var score in new long[] { 50, 70, 40 })
             {
                 AchievementsManager.ReportScore(score, "points");
@@ -72,11 +78,21 @@ namespace Tests
                 AchievementsManager.OnScoreReported -= onReported;
                 Assert.Equal(2, Lines("[social] score 90 to points"));
                 Assert.Equal(new[] { "True points", "True points" }, reported);
-                // Reported progress leaves the local count.
+                // Reported progress goes to the service and leaves the local count.
                 var achievements = new AchievementsManager();
+                var progressed = new List<string>();
+                System.Action<bool, string> onProgressed = (ok, id) => progressed.Add(ok + " " + id);
+                AchievementsManager.OnProgressReported += onProgressed;
                 achievements.ReportProgress("merges", 3);
                 achievements.ReportProgress("merges", 2);
+                AchievementsManager.OnProgressReported -= onProgressed;
+                Assert.Equal(new[] { "[social] progress 3 to merges", "[social] progress 2 to merges" }, Regex.Matches(Output.ToString(), @"\[social\] progress.*").Select(m => m.Value.TrimEnd()));
+                Assert.Equal(new[] { "True merges", "True merges" }, progressed);
                 Assert.Equal("2", Saved("Achievements_merges"));
+                // The next start signs in by itself.
+                typeof(AuthManager).GetField("authenticate_on_start", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+                Init();
+                Assert.Equal(2, Lines("[social] signed in"));
                 AchievementsManager.ShowAchievementsUI();
                 AchievementsManager.ShowLeaderboardUI();
                 Assert.Contains("[social] achievements", Output.ToString());

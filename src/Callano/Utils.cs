@@ -31,9 +31,9 @@ namespace Callano
         public static Spine.TrackEntry SetAnimationWithDuration(this Spine.AnimationState state, int trackIndex, string animationName, bool loop, float duration)
         {
             var entry = state.SetAnimation(trackIndex, animationName, loop);
-            // Mathf.Lerp clamps the input to the 0–1 range before mapping it to 0–100, so 0.5
-            // becomes 50 and 1.5 becomes 100.
-            duration = Mathf.Lerp(0.0f, 100.0f, duration);
+            // The start is a percentage of the clip: Mathf.InverseLerp maps 0–100 to 0–1 and
+            // clamps, so 50 becomes 0.5 and 150 becomes 1.
+            duration = Mathf.InverseLerp(0.0f, 100.0f, duration);
             float time = entry.Animation.Duration * duration;
             entry.TrackTime = time;
             return entry;

@@ -68,7 +68,7 @@ namespace OBTAVEL
         /// Returns the enum name of GetNetworkType, so a subclass that overrides the network type
         /// gets a matching label.
         /// </summary>
-        public virtual string ToString() { return GetNetworkType().ToString(); }
+        public override string ToString() { return GetNetworkType().ToString(); }
 
         /// <summary>
         /// True once request_interval seconds have passed since last_time. Example: with interval

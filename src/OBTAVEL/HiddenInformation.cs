@@ -171,7 +171,7 @@ public class HiddenInformation : MonoBehaviour, IPointerClickHandler
             adEventsText.text = sb.ToString();
         }
 
-        private void OnAdStatusChanged(string net, AdEventsListener.EventSource src, bool state)
+        internal void OnAdStatusChanged(string net, AdEventsListener.EventSource src, bool state)
         {
             SetAdStatus(net, src, state);
             UpdateAdStatus();
@@ -297,12 +297,13 @@ public class HiddenInformation : MonoBehaviour, IPointerClickHandler
     }
 
     /// <summary>
-    /// Unsubscribes the Escape handler before destroying the window, so a later Escape does not
-    /// reach a null openWindow.
+    /// Unsubscribes the Escape handler and the window's ad events before destroying the window,
+    /// so a later Escape or ad event does not reach a closed window.
     /// </summary>
     void OnClose()
     {
         KeyListener.OnKeyPressed -= KeyListener_OnKeyPressed;
+        AdEventsListener.OnAdEvent -= openWindow.OnAdStatusChanged;
 		Destroy (openWindow.baseObject);
         openWindow = null;
     }

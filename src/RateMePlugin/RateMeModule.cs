@@ -281,6 +281,7 @@ namespace RateMePlugin
 			if (positive)
             {
                 OnRateClicked();
+                return;
             }
 			else
 			{
@@ -294,6 +295,7 @@ namespace RateMePlugin
 
 		private static void OnRateClicked()
 		{
+			CoroutineHandler.Stop(d_rate);
 			if (positive)
 			{
 				positive_val++;

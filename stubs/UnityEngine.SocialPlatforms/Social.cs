@@ -38,6 +38,12 @@ namespace UnityEngine
             callback(signedIn);
         }
 
+        public static void ReportProgress(string achievement, double progress, Action<bool> callback)
+        {
+            Console.WriteLine("[social] progress " + progress + " to " + achievement);
+            callback(signedIn);
+        }
+
         public static void ShowAchievementsUI() { Console.WriteLine("[social] achievements"); }
 
         public static void ShowLeaderboardUI() { Console.WriteLine("[social] leaderboards"); }

@@ -24,7 +24,7 @@ namespace UnityEngine
     public class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
 
     public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, Android = 11 }
-    public enum NetworkReachability { NotReachable }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
     public enum SystemLanguage
     {
         Belarusian, Chinese, Czech, Dutch, English, French, German, Greek, Italian, Japanese, Polish, Portuguese, Russian, Spanish, Ukrainian

@@ -48,7 +48,7 @@ namespace OBTAVEL.AnalyticsLog
 								object value = null;
 								float v_f = 0.0f;
 								int v_i = 0;
-								if (float.TryParse (val, out v_f)) {
+								if (!int.TryParse (val, out v_i) && float.TryParse (val, out v_f)) {
 									value = v_f;
 									Debug.Log ("UnityAnalytics: " + evt_name + " param " + arg + " is float");
 								} else if (int.TryParse (val, out v_i)) {

@@ -5,7 +5,7 @@
  * it creates. ReportScore saves a score into its Leaderboard and, when the player is signed in,
  * sends the saved value with Social.ReportScore and raises OnScoreReported from the result
  * callback. ReportProgress updates an Achievement's stored progress and, when signed in, moves it
- * into that achievement's reported share.
+ * into that achievement's reported share and sends it with Social.ReportProgress.
  */
 using OBTAVEL.GameServices.Common;
 using System;
@@ -219,7 +219,7 @@ namespace OBTAVEL.GameServices
                               
             // Incremental achievements add steps, others overwrite. Example: incremental with 3
             // saved and steps 2 gives 5; if signed in, ProgressReported(5) then leaves progress 0
-            // and cached_progress 5.
+            // and cached_progress 5 until the service answers.
             old_achievement.SaveProgress(steps);
 
             int progress = old_achievement.GetProgress();
@@ -228,7 +228,8 @@ namespace OBTAVEL.GameServices
             {                
                 if (AuthManager.IsAuthenticated())
                 {
-                    old_achievement.ProgressReported(progress);                    
+                    old_achievement.ProgressReported(progress);
+                    Social.ReportProgress(achievement_id, progress, (result) => ProgressReported(result, achievement_id, progress));
                 }
                 else
                 {

@@ -1,8 +1,8 @@
 /*
- * Wraps sign-in through Social.localUser. Activate signs in only when authenticate_on_start is
- * true; the shown code sets that flag only inside the Authenticated callback after a successful
- * sign-in, and also saves it to PlayerPrefs. OnAuthenticated carries the localUser state read
- * after the callback, not the callback's own result.
+ * Wraps sign-in through Social.localUser. Activate signs in only when the flag saved in
+ * PlayerPrefs is set; the Authenticated callback sets and saves it after a successful sign-in.
+ * OnAuthenticated carries the localUser state read after the callback, not the callback's own
+ * result.
  */
 using System;
 using UnityEngine;
@@ -20,6 +20,7 @@ namespace OBTAVEL.GameServices
 
         public static void Activate()
         {
+            authenticate_on_start = GetAuthenticateOnStart();
             if (authenticate_on_start)
             {
                 Authenticate();

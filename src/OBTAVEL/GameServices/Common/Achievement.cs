@@ -23,6 +23,7 @@ namespace OBTAVEL.GameServices.Common
         {
             this.identifier = identifier;
             this.is_incremental = is_incremental;
+            LoadAchievement();
         }
 
         /// <summary>
