@@ -212,7 +212,8 @@ namespace Tests
             // Past the 120 minute limit: the offline rate (a tenth) for 120 minutes.
             Assert.Equal(120 * 60 * (0.1m + 0.4m), Math.Round(C_GameData.m_BearIdea - before, 2));
 
-            // A network that does not answer: local time stands in for the web clock.
+            // A network that does not answer (a loopback port where nothing listens): local time
+            // stands in for the web clock.
             Engine.Reset();
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy("http://127.0.0.1:9");

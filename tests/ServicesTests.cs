@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using OBTAVEL.GameServices;
@@ -86,7 +85,7 @@ namespace Tests
                 achievements.ReportProgress("merges", 3);
                 achievements.ReportProgress("merges", 2);
                 AchievementsManager.OnProgressReported -= onProgressed;
-                Assert.Equal(new[] { "[social] progress 3 to merges", "[social] progress 2 to merges" }, Regex.Matches(Output.ToString(), @"\[social\] progress.*").Select(m => m.Value.TrimEnd()));
+                Assert.Equal((1, 1), (Lines("[social] progress 3 to merges"), Lines("[social] progress 2 to merges")));
                 Assert.Equal(new[] { "True merges", "True merges" }, progressed);
                 Assert.Equal("2", Saved("Achievements_merges"));
                 // The next start signs in by itself.
