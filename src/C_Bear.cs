@@ -400,8 +400,6 @@ public class C_Bear : MonoBehaviour
     {
         f_GetAnabolick(5);
     
-        decimal tmp = m_data.m_BearIPS;
-        decimal tmp1 = m_data.m_BearIPS * 30;
         m_TimeToReload /= 12;
         yield return new WaitForSeconds(C_PowerUpManager.Instance.PowerTime);
         m_TimeToReload = m_TimeToReload1;

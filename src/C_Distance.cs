@@ -129,7 +129,6 @@ public class C_Distance : MonoBehaviour
         ma_Animator_Splash.gameObject.transform.position = two.f_getGO().transform.position;
         //вычисления
         int epocha = C_InitGame.Instance.f_GetToEpoha(one.m_data.m_BearType);
-        decimal color = C_GameData.m_BearIdeaPerSecond;
         // Two creatures of this era leave the scene count.
         C_GameData.Instance.m_ArryayCountSceneBear[epocha] -= 2;
         if (_particle != null)
@@ -265,7 +264,7 @@ public class C_Distance : MonoBehaviour
     //-------зеленый кристал-----
     public void c_Upgrade2Hint(C_Bear _bear, bool next = false)
     {
-        GameObject gmo = Instantiate(_newEpohaBear) as GameObject;
+        GameObject gmo = Instantiate(_newEpohaBear);
         if (next)
         {
             gmo.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = C_GameData.Instance.ml_BearPref[_bear.m_data.m_BearType + 1].GetComponent<C_Bear>()._forNextEpoha;

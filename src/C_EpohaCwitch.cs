@@ -258,12 +258,11 @@ public class C_EpohaCwitch : MonoBehaviour
             // last pair (condition true) or by a skipped pair.
             while (show_smth)
                 yield return null;
-            var gr = group;
-            if (gr.Count() < 2)
+            if (group.Count() < 2)
                 continue;
             // Groups with an odd number of bears drop the last one, so pairs are always (0,1),
             // (2,3) and so on. For example, 5 bears give count 4 and two pairs.
-            int count = gr.Count() % 2 == 0 ? gr.Count() : gr.Count() - 1;
+            int count = group.Count() % 2 == 0 ? group.Count() : group.Count() - 1;
             for (int j = 0; j < count; j += 2)
             {
                 show_smth = true;
@@ -273,8 +272,8 @@ public class C_EpohaCwitch : MonoBehaviour
 
                 // The pair is skipped if either bear is in the pool, and the flag is cleared, as
                 // no delayed call will clear it for a skipped pair.
-                if (gr.ToList().GetRange(j,2).All(b => !b.inPool))
-                    ShowHintForPair(gr.ToList().GetRange(j,2),i, j+2 >= count);
+                if (group.ToList().GetRange(j,2).All(b => !b.inPool))
+                    ShowHintForPair(group.ToList().GetRange(j,2),i, j+2 >= count);
                 else
                     show_smth = false;
             }

@@ -185,9 +185,7 @@ public class C_GameData : MonoBehaviour {
 
 	public decimal f_GetbearIps(int type)
 	{
-		decimal a = 0.5m;
-		a = ml_IPS[type];
-		return a;
+		return ml_IPS[type];
 	}
 
 	/// <summary>

@@ -183,8 +183,6 @@ public class C_PowerUpManager : MonoBehaviour {
 
     void c_goTtPanel(GameObject gmo)
     {
-        int endPosx = gmo.GetComponent<C_PowerUp>().f_getID();
-
         gmo.GetComponent<C_PowerUp>().OnMouseBUp += () =>
         {
             // The clip suffix is 1 to languageID inclusive, because the int maximum is exclusive.

@@ -260,7 +260,7 @@ public class C_ShopControl : MonoBehaviour
             
             // Integer division keeps only the whole ratio. Example: top IPS 100 and this IPS 30
             // give 3, so a price of 500 is ranked as 1500; an IPS above the top one would give 0.
-            int ipsMin = (int)(min.gameObject.GetComponent<C_Price>().IPS / companiesWhereHaveMoney.ToList<Button>()[i].gameObject.GetComponent<C_Price>().IPS);
+            int ipsMin = min.gameObject.GetComponent<C_Price>().IPS / companiesWhereHaveMoney.ToList<Button>()[i].gameObject.GetComponent<C_Price>().IPS;
 
             companiesWhereHaveMoney.ToList<Button>()[i].gameObject.GetComponent<C_Price>()._priceRealwithIPS += companiesWhereHaveMoney.ToList<Button>()[i].gameObject.GetComponent<C_Price>()._value * ipsMin;
         }
