@@ -28,8 +28,8 @@ public class C_Crystal : MonoBehaviour {
             side = UnityEngine.Random.Range(0.8f, 1f);
         }
 
-        // If dropping 0.3 would go below the bottom bound, the gem jumps 1.3 above the creature
-        // instead.
+        // The gem lands 0.3 above the creature, or 1.3 above it when the creature's y - 0.3 is
+        // below the bottom bound.
         var height = bear.localPosition.y - 0.3f < bottom_bound_y ? bear.localPosition.y + 1.3f : bear.localPosition.y + 0.3f;
         this.transform.DOLocalJump(new Vector3(bear.localPosition.x + side, height, bear.localPosition.z), 1, .5f, false).OnComplete(()=> 
         {

@@ -255,7 +255,7 @@ public class C_EpohaCwitch : MonoBehaviour
         {
             // This waits until the previous group's last pair has finished its arrows. show_smth
             // stays true after the earlier pairs and is only cleared by the delayed call for the
-            // last pair (condition true) or by a skipped pair.
+            // last pair (isLastPair true) or by a skipped pair.
             while (show_smth)
                 yield return null;
             if (group.Count() < 2)
@@ -281,14 +281,14 @@ public class C_EpohaCwitch : MonoBehaviour
         }
     }
 
-    void ShowHintForPair(List<C_Bear> bears,int pair_num, bool condition)
+    void ShowHintForPair(List<C_Bear> bears,int group_num, bool isLastPair)
     {
         List<Color> colors = new List<Color>() {Color.yellow, Color.green, Color.blue, Color.red, Color.white };
         foreach (var bear in bears)
         {
             HintArrow hint = _hint_arrows.First(h => !h.isBusy);
             bear.hint = hint;
-            hint.SetColor(colors[pair_num]);
+            hint.SetColor(colors[group_num]);
             hint.SetParent(bear.transform);
 
             DOVirtual.DelayedCall(1f, () =>
@@ -296,7 +296,7 @@ public class C_EpohaCwitch : MonoBehaviour
                 hint.ResetSettings();
                 // The flag is cleared only for the group's last pair, which releases the next
                 // group in _HintTransition.
-                show_smth = !condition; 
+                show_smth = !isLastPair; 
             }, ignoreTimeScale:true);
         }
     }

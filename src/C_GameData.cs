@@ -72,19 +72,19 @@ public class C_GameData : MonoBehaviour {
 	/// Points buy: the price is taken from the current purchase count, so the count is raised only
 	/// after paying, and the next price is shown after that.
 	/// </summary>
-	public void f_BuyBearIdea(int count)
+	public void f_BuyBearIdea(int type)
 	{
 		OBTAVEL.AudioController.PlaySound ("Menus_sound_03");
-		if (m_BearIdea - f_CalculatePrice(count) >= 0 && //dostatochno deneg
-			ml_ShopItem[count].isActive &&
-			HaveFreePlace(count)
+		if (m_BearIdea - f_CalculatePrice(type) >= 0 && //dostatochno deneg
+			ml_ShopItem[type].isActive &&
+			HaveFreePlace(type)
 			)
 		{
-			m_BearIdea -= f_CalculatePrice(count);
+			m_BearIdea -= f_CalculatePrice(type);
 
-			C_InitGame.Instance.f_InitNewBear(count, C_InitGame.Instance.f_SetPosBear(),null, false);
-			ml_ShopItem[count].s_countBuyItems++;
-			C_ShopControl.insctance.f_SetNewPrice(count);
+			C_InitGame.Instance.f_InitNewBear(type, C_InitGame.Instance.f_SetPosBear(),null, false);
+			ml_ShopItem[type].s_countBuyItems++;
+			C_ShopControl.insctance.f_SetNewPrice(type);
 		}
 		// The tutorial advances on every press, even when the purchase was refused.
 		if (C_TutorialController.f_isComplete() == false)
@@ -100,12 +100,12 @@ public class C_GameData : MonoBehaviour {
 	/// Crystal buy charges the flat start price and never raises s_countBuyItems, so the crystal
 	/// price does not grow here; a fractional price is truncated when charged.
 	/// </summary>
-	public void f_BuyBearCry(int count)
+	public void f_BuyBearCry(int type)
 	{
 		OBTAVEL.AudioController.PlaySound ("Menus_sound_03");
-		if (m_BearCry - ml_BearPriceStartCry [count] >= 0 &&
-		    ml_ShopItem [count].isActive &&
-		    HaveFreePlace (count)) 
+		if (m_BearCry - ml_BearPriceStartCry [type] >= 0 &&
+		    ml_ShopItem [type].isActive &&
+		    HaveFreePlace (type)) 
 		{
 			if (C_TutorialController.f_isComplete() == false) 
 			{
@@ -114,8 +114,8 @@ public class C_GameData : MonoBehaviour {
 				C_TutorialController.Instance.f_NextStep();
 			}
 
-			m_BearCry -= (int)ml_BearPriceStartCry [count];
-			C_InitGame.Instance.f_InitNewBear (count, C_InitGame.Instance.f_SetPosBear (), null, false);
+			m_BearCry -= (int)ml_BearPriceStartCry [type];
+			C_InitGame.Instance.f_InitNewBear (type, C_InitGame.Instance.f_SetPosBear (), null, false);
 		}
 		C_ShopControl.insctance.f_SetEnabledButtonsInBearShop();
 	}
@@ -124,11 +124,11 @@ public class C_GameData : MonoBehaviour {
 	/// Price grows 15% per purchase for types below 18 and 10.4% from 18 on; e.g. start 100 bought
 	/// twice gives 100 * 1.15 * 1.15 = 132.25.
 	/// </summary>
-	public decimal f_CalculatePrice(int count)
+	public decimal f_CalculatePrice(int type)
 	{		
-		decimal a = ml_BearPriceStart[count];
-		int b = ml_ShopItem[count].s_countBuyItems;
-		if(count < 18)
+		decimal a = ml_BearPriceStart[type];
+		int b = ml_ShopItem[type].s_countBuyItems;
+		if(type < 18)
 		{
 			for (int i = 0; i < b; i++)
 			{
@@ -149,11 +149,11 @@ public class C_GameData : MonoBehaviour {
 	/// <summary>
 	/// Same growth as f_CalculatePrice but in float, truncated to int, so 132.25 becomes 132.
 	/// </summary>
-	public int f_CalculatePriceForCry(int count)
+	public int f_CalculatePriceForCry(int type)
 	{		
-		float a = ml_BearPriceStartCry[count];
-		int b = ml_ShopItem[count].s_countBuyItems;	
-		if(count < 18)
+		float a = ml_BearPriceStartCry[type];
+		int b = ml_ShopItem[type].s_countBuyItems;	
+		if(type < 18)
 		{
 			for (int i = 0; i < b; i++)
 			{

@@ -88,8 +88,8 @@ public class C_InitGame : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Auto-dropped creatures in the era on screen start at height 9.5 and fall to the chosen spot;
-	/// all others appear there directly with collider and shadow on.
+	/// Auto-dropped creatures in the era on screen are placed at the chosen spot with the collider
+	/// off and rise from a coffin; all others appear there directly with collider and shadow on.
 	/// </summary>
 	public GameObject f_InitNewBear(int type, Vector3 pos, Upgrade2 upgrade, bool AutoBear)
 	{
@@ -280,10 +280,10 @@ public class C_InitGame : MonoBehaviour
 	}
 	public GameObject m_Hren;
 
-	public void f_CloseHren(bool type)
+	public void f_CloseHren(bool active)
 	{
-		m_Hren.SetActive(type);
-		if(type == true)
+		m_Hren.SetActive(active);
+		if(active == true)
 		OBTAVEL.AudioController.PlaySound ("znak");
 	}
 

@@ -93,17 +93,17 @@ public class C_Jar : MonoBehaviour
     public void f_SetEpoha(C_Bear _bear)
     {
         this._bear = _bear;
-        int num = 0;
+        int epohaIndex = 0;
         for (int i = 0; i < C_EpohaCwitch.Instance.ml_Epohas.Count; i++)
         {
             if(_bear.m_data.m_BearType >= C_EpohaCwitch.Instance.ml_Epohas[i]._bound.firstItemNum && _bear.m_data.m_BearType <= C_EpohaCwitch.Instance.ml_Epohas[i]._bound.lastItemNum)
             {
-                num = i;
+                epohaIndex = i;
                 sprRenderer.sprite = _epohaSprites[i];
                 break;
             }
         }
-        gameObject.transform.parent = C_EpohaCwitch.Instance.ml_JarContainer[num].transform;
+        gameObject.transform.parent = C_EpohaCwitch.Instance.ml_JarContainer[epohaIndex].transform;
     }
 
     private void OnMouseDown()

@@ -57,7 +57,7 @@ public class C_PowerUp : MonoBehaviour
         msr_Renderer.sprite = C_PowerUpManager.Instance.ml_PowerSlin[type];
         Type = type;
         name = type.ToString();
-		_type = f_SetEnumType ();
+		_type = f_GetEnumType ();
         _descrSounds = f_CreateListDescr();
         _applicSounds = f_CreateListApplic();
         return this;
@@ -89,8 +89,8 @@ public class C_PowerUp : MonoBehaviour
 
 	public void f_Move()
 	{
-		// Eases toward the pointer by a tenth of the gap per frame at 10 fps, faster at higher
-		// frame rates; z is kept.
+		// Eases toward the pointer by deltaTime * 10 of the gap each frame, a tenth at 100 fps and
+		// all of it at 10 fps or below; z is kept.
 		transform.position = Vector3.Lerp(transform.position,
 		                                  new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x,
 		             Camera.main.ScreenToWorldPoint(Input.mousePosition).y,transform.position.z),Time.deltaTime * 10);
@@ -130,7 +130,7 @@ public class C_PowerUp : MonoBehaviour
 		OnMouseBUp();
 	}
 
-	public TypeCrystales f_SetEnumType()
+	public TypeCrystales f_GetEnumType()
 	{
 		return C_PowerUpManager.Instance._types[Type];
 	}

@@ -169,16 +169,16 @@ public class C_PowerUpManager : MonoBehaviour {
         // The float overload is used here, so x lies in [-3, 3].
         Pos.x = UnityEngine.Random.Range(-3, 3f);
         Pos.z = 0;
-        GameObject heartObj = PoolController.Instance.GetPowerUpFromPool();
-        heartObj.transform.position = Pos;
+        GameObject powerUpObj = PoolController.Instance.GetPowerUpFromPool();
+        powerUpObj.transform.position = Pos;
 
-        heartObj.GetComponent<C_PowerUp>().f_Start(type);
+        powerUpObj.GetComponent<C_PowerUp>().f_Start(type);
         // The collider stays off while the drop tween runs, so the power-up cannot be tapped
         // mid-fall. It is re-enabled when the tween completes.
-        heartObj.GetComponent<BoxCollider>().enabled = false;
+        powerUpObj.GetComponent<BoxCollider>().enabled = false;
 
-        heartObj.transform.parent = _containerForPowerUp;
-        c_goTtPanel(heartObj);
+        powerUpObj.transform.parent = _containerForPowerUp;
+        c_goTtPanel(powerUpObj);
     }
 
     void c_goTtPanel(GameObject gmo)

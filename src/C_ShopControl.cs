@@ -202,22 +202,22 @@ public class C_ShopControl : MonoBehaviour
             }
         }
 
-        int shashlik = 0; 
+        int minBearIndex = 0; 
 
         // Clamps the lower bound at 0 so the random range never goes negative.
         if(shopItemActiveIndex - 2 < 0)
         {
-            shashlik = 0;
+            minBearIndex = 0;
         }
         else
         {
-            shashlik = shopItemActiveIndex - 2;
+            minBearIndex = shopItemActiveIndex - 2;
         }
 
         // Random.Range with int bounds excludes the upper bound, so the pick is one of the active
         // index and up to two below it. Example: active index 5 gives 3, 4 or 5; active index 1
         // gives 0 or 1.
-        int randomBearIndex = UnityEngine.Random.Range(shashlik, shopItemActiveIndex+1);
+        int randomBearIndex = UnityEngine.Random.Range(minBearIndex, shopItemActiveIndex+1);
 
         // Clears every ad button first so at most one is visible after this call.
         foreach (var button in ml_bearShopButtonsCoin)
@@ -251,7 +251,7 @@ public class C_ShopControl : MonoBehaviour
         // button is interactable, and then the loop below does not run.
         var descCompanies = companiesWhereHaveMoney.OrderByDescending(i => i.gameObject.GetComponent<C_Price>().IPS);
         
-        Button min = descCompanies.FirstOrDefault();
+        Button topIpsButton = descCompanies.FirstOrDefault();
         
         for (int i = 0; i < companiesWhereHaveMoney.ToList<Button>().Count; i++)
         {
@@ -260,17 +260,17 @@ public class C_ShopControl : MonoBehaviour
             
             // Integer division keeps only the whole ratio. Example: top IPS 100 and this IPS 30
             // give 3, so a price of 500 is ranked as 1500; an IPS above the top one would give 0.
-            int ipsMin = min.gameObject.GetComponent<C_Price>().IPS / companiesWhereHaveMoney.ToList<Button>()[i].gameObject.GetComponent<C_Price>().IPS;
+            int ipsRatio = topIpsButton.gameObject.GetComponent<C_Price>().IPS / companiesWhereHaveMoney.ToList<Button>()[i].gameObject.GetComponent<C_Price>().IPS;
 
-            companiesWhereHaveMoney.ToList<Button>()[i].gameObject.GetComponent<C_Price>()._priceRealwithIPS += companiesWhereHaveMoney.ToList<Button>()[i].gameObject.GetComponent<C_Price>()._value * ipsMin;
+            companiesWhereHaveMoney.ToList<Button>()[i].gameObject.GetComponent<C_Price>()._priceRealwithIPS += companiesWhereHaveMoney.ToList<Button>()[i].gameObject.GetComponent<C_Price>()._value * ipsRatio;
         }
         
 
         // Affordable items sort by their weighted price, lowest first; unaffordable ones follow in
         // list order.
-        var dols = companiesWhereHaveMoney.OrderBy(i => i.gameObject.GetComponent<C_Price>()._priceRealwithIPS);
+        var sortedAffordable = companiesWhereHaveMoney.OrderBy(i => i.gameObject.GetComponent<C_Price>()._priceRealwithIPS);
 
-        List<Button> list = dols.ToList<Button>();
+        List<Button> list = sortedAffordable.ToList<Button>();
 
         list.AddRange(companiesWhereDontHaveMoney);
 

@@ -84,7 +84,7 @@ public class C_TutorialController : MonoBehaviour
 
     public void MoveHand(C_Bear bear1, C_Bear bear2)
     {
-        float speed = 0.5f;
+        float secondsPerUnit = 0.5f;
         Transform hand = _steps[5].GetHand();
         Vector3 start =
             new Vector3(bear1.transform.position.x - 0.5f, bear1.transform.position.y + 1, bear1.transform.position.z);
@@ -95,7 +95,7 @@ public class C_TutorialController : MonoBehaviour
         // The duration is 0.5 s per unit of distance. Distances under 1 count as 2, giving 1 s,
         // and a distance of 3 gives 1.5 s.
         dist = dist < 1 ? 2 : dist;
-        hand.DOMove(end, speed * dist).SetEase(Ease.Linear).OnComplete(() => { MoveHand(bear1, bear2); });
+        hand.DOMove(end, secondsPerUnit * dist).SetEase(Ease.Linear).OnComplete(() => { MoveHand(bear1, bear2); });
     }
 
     public void f_NextStep()

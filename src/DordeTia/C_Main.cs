@@ -77,8 +77,8 @@ namespace DordeTia
         {
             // The screen's bottom-left corner in world space gives the left edge x; negating it
             // gives the right edge only when the camera is centered at x = 0.
-            Vector3 posBorderCenter = Camera.main.ScreenToWorldPoint(Vector3.zero);
-            float borderPositionX = posBorderCenter.x;
+            Vector3 bottomLeftCorner = Camera.main.ScreenToWorldPoint(Vector3.zero);
+            float borderPositionX = bottomLeftCorner.x;
             if (side == me_BorderSide.right)
             {
                 borderPositionX *= -1;

@@ -171,24 +171,24 @@ namespace OBTAVEL.GameServices
         /// <summary>
         /// Saves score locally and reports it if user is authenticated.
         /// </summary>    
-        /// <param name="progress">progress value</param>
+        /// <param name="score">score value</param>
         /// <param name="leaderboard_id">leaderboard id</param>
-        public static void ReportScore(long progress, string leaderboard_id)
+        public static void ReportScore(long score, string leaderboard_id)
         {            
             // The score is saved through the Leaderboard first, and the value sent is whatever
-            // TryGetValue then returns, which need not equal progress.
+            // TryGetValue then returns, which need not equal score.
             Leaderboard old_data = GetSavedScores(leaderboard_id);
             if (old_data != null)
             {
-                old_data.SaveScore(progress);
-                long _progress;
-                if (old_data.TryGetValue(out _progress))
+                old_data.SaveScore(score);
+                long best;
+                if (old_data.TryGetValue(out best))
                 {
                     if (AuthManager.IsAuthenticated())
                     {
                         // The lambda captures leaderboard_id so ScoreReported can name the board.
                         // When not signed in, nothing is sent and only the saved copy remains.
-                        Social.ReportScore(_progress, leaderboard_id, (result) => ScoreReported(result, leaderboard_id));
+                        Social.ReportScore(best, leaderboard_id, (result) => ScoreReported(result, leaderboard_id));
                     }
                     else
                     {

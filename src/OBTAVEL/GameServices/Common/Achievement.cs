@@ -41,7 +41,7 @@ namespace OBTAVEL.GameServices.Common
                 this.progress = progress;
             }
 
-            StoreScore();
+            StoreProgress();
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace OBTAVEL.GameServices.Common
         #region [ prefs ]
         string GetParamName() { return param_prefix + identifier; }
 
-        void StoreScore()
+        void StoreProgress()
         {
             PlayerPrefs.SetString(GetParamName(), GetProgress().ToString());
         }
